@@ -1,0 +1,10 @@
+namespace NorneFen
+{
+	public class Nullable
+	{
+		public static implicit operator bool(Nullable o)
+		{
+			return !(o == null);
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class NoodleRoundedCorners : MonoBehaviour
+{
+
+    public TextAsset phoneList;
+
+    public static NoodleRoundedCorners instance;
+
+    bool wasSet;
+
+    bool value;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public bool isRounded()
+    {
+        if (!wasSet)
+        {
+            string[] phones = phoneList.text.Split('\n');
+
+            foreach (string str in phones)
+            {
+                if (str.ToLower() == SystemInfo.deviceModel.ToLower())
+                {
+                    value = true;
+                }
+            }
+        }
+
+        wasSet = true;
+        return value;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SKReviewIOS
+{
+
+    public static void requestReview()
+    {
+        if (Application.platform != RuntimePlatform.IPhonePlayer)
+            return;
+    }
+}
