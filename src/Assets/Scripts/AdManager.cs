@@ -46,6 +46,7 @@ public class AdManager : MonoBehaviour
         {
             Debug.Log("==========================+++++++POPAD" + DateTime.Now);
             UnityHelper.Unity_PopAD();
+            rewardsCard.getStamp();
             showingAd = false;
             PridaLia.Singleton<UpDownManager>.Instance.timer = 0;
         }

@@ -683,7 +683,7 @@ public class UpDownManager: Singleton<UpDownManager> {
 	{
 		if (adManager.GetRewardedVideoAvailable())
 		{
-			adManager.ShowRewardedVideo("numSuits_" + numSuits);
+			adManager.ShowRewardedVideo("numSuits_" + saveCode);
         }
     }
 	

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using ElevenEleven;
+using PridaLia;
 using Library.Scripts.Utils;
 
 public class StoreKitManager : Singleton<StoreKitManager>, IStoreListener {
@@ -123,7 +123,7 @@ public class StoreKitManager : Singleton<StoreKitManager>, IStoreListener {
         } else if (productId.StartsWith("com.zalmevel.flipflopsolitaire.200decksunlocked")) {
             string stillIntPortion = productId.Substring("com.zalmevel.flipflopsolitaire.200decksunlocked".Length);
             if (int.TryParse(stillIntPortion, out int deckId)) {
-                ElevenEleven.Singleton<NumberedDecksManager>.Instance.unlockedDecks.Unlock(deckId);
+                PridaLia.Singleton<NumberedDecksManager>.Instance.unlockedDecks.Unlock(deckId);
             } else {
                 Debug.LogError("com.zalmevel.flipflopsolitaire.200decksunlocked does not end with an integer for parsing.");
             }

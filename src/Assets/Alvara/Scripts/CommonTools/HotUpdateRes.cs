@@ -76,7 +76,7 @@ public class HotUpdateRes : MonoBehaviour
         }
         string file = NewResFiles[0];
         NewResFiles.RemoveAt(0);
-        StartCoroutine(DownLoad(path + file, delegate(WWW w) 
+        StartCoroutine(DownLoad(serverpathRes + file, delegate(WWW w) 
         {
             ReplaceLocalResCfg(path + file, w.bytes);
             DownLoadRes();
@@ -93,7 +93,7 @@ public class HotUpdateRes : MonoBehaviour
         }
         string file = NewCfgFiles[0];
         NewCfgFiles.RemoveAt(0);
-        StartCoroutine(DownLoad(path + file, delegate(WWW w)
+        StartCoroutine(DownLoad(sreverPathCfg + file, delegate(WWW w)
         {
             ReplaceLocalResCfg(path + file, w.bytes);
             DownLoadCfg();

@@ -1,0 +1,45 @@
+// The game's two scenes, "Loader" and "Main", built in code as the Unity scene files would hold them.
+using UnityEngine;
+using UnityEngine.UI;
+using static FlipFlopHost.SceneKit;
+
+namespace FlipFlopHost
+{
+	static partial class MainScene
+	{
+		public static void Register()
+		{
+			EngineHost.RegisterScene("Loader", BuildLoader);
+			EngineHost.RegisterScene("Main", Build);
+		}
+
+		static void BuildLoader()
+		{
+			Camera();
+			Loader loader = Add<Loader>("Loader");
+			loader.loadingSlider = Add<Slider>("LoadingSlider", loader.transform);
+		}
+
+		static Camera Camera()
+		{
+			GameObject go = Obj("Main Camera", null, 0f, 0f);
+			go.tag = "MainCamera";
+			go.transform.localPosition = new Vector3(0f, 0f, -10f);
+			return Add<Camera>(go);
+		}
+
+		// Every area first makes its objects, then joins them to the other areas' objects.
+		static void Build()
+		{
+			Camera();
+			BuildGame();
+			BuildMenus();
+			BuildServices();
+			BuildDeals();
+			WireGame();
+			WireMenus();
+			WireServices();
+			WireDeals();
+		}
+	}
+}

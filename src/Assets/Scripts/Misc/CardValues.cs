@@ -1,0 +1,4 @@
+public struct CardValues {
+	public int suit;
+	public int value;
+}

@@ -1,0 +1,44 @@
+// Keys of the static labels a TextLocalizator shows (each name is a TextKey in FlipFlopLocalTexts).
+public class TextLocalizatorEnum
+{
+    public enum TextState
+    {
+        options,
+        achievements,
+        menu,
+        pause,
+        resume,
+        newgame,
+        restartdeal,
+        playvideo,
+        quit,
+        undo,
+        hint,
+        play,
+        back,
+        standardgame,
+        numbereddeals,
+        exitgame,
+        yes,
+        no,
+        singlesuit,
+        twosuit,
+        threesuit,
+        foursuit,
+        fivesuit,
+        exsinglesuit,
+        cardcolor,
+        cardback,
+        background,
+        singlesuitcolor,
+        volume,
+        nextpage,
+        prevpage,
+        unlockfullgame,
+        restorepurchases,
+        moregames,
+        novice,
+        expert,
+        congratulations
+    }
+}
