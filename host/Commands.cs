@@ -79,6 +79,17 @@ namespace FlipFlopHost
 			return Mathf.Abs(p.y) <= cam.orthographicSize - 0.3f && Mathf.Abs(p.x) <= cam.orthographicSize * cam.aspect + 1f;
 		}
 
+		// A CanvasGroup with no alpha hides what is under it; one that blocks no raycasts lets no tap through.
+		static bool Faded(Transform t, bool forTap)
+		{
+			for (; t != null; t = t.parent) {
+				CanvasGroup g = t.GetComponent<CanvasGroup>();
+				if (g != null && g.enabled && (g.alpha <= 0.01f || forTap && !g.blocksRaycasts))
+					return true;
+			}
+			return false;
+		}
+
 		static string CardName(CardInfo c)
 		{
 			if (!c.faceUp)
@@ -114,13 +125,13 @@ namespace FlipFlopHost
 
 		static IEnumerable<T> Visible<T>(bool all) where T : Behaviour
 		{
-			return UnityEngine.Object.FindObjectsOfType<T>().Where(b => b.enabled && (all || OnScreen(b.transform)) && b.GetComponentInParent<CardInfo>() == null);
+			return UnityEngine.Object.FindObjectsOfType<T>().Where(b => b.enabled && (all || OnScreen(b.transform) && !Faded(b.transform, false)) && b.GetComponentInParent<CardInfo>() == null);
 		}
 
 		static bool Receives(GameObject go)
 		{
 			Collider c = go.GetComponent<Collider>();
-			return go.activeInHierarchy && (c == null || c.enabled) && go.GetComponent<CardInfo>() == null
+			return go.activeInHierarchy && (c == null || c.enabled) && go.GetComponent<CardInfo>() == null && !Faded(go.transform, true)
 				&& (go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null);
 		}
 

@@ -138,8 +138,16 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
-		public virtual void OnPointerDown(PointerEventData eventData) { }
-		public virtual void OnPointerUp(PointerEventData eventData) { }
+		// The Animation transition plays the Pressed and Normal states on the button's Animator.
+		public virtual void OnPointerDown(PointerEventData eventData) { PlayState("Pressed"); }
+		public virtual void OnPointerUp(PointerEventData eventData) { PlayState("Normal"); }
+
+		void PlayState(string state)
+		{
+			Animator animator = GetComponent<Animator>();
+			if (transition == Transition.Animation && IsInteractable() && animator != null)
+				animator.Play(state);
+		}
 		public virtual void OnPointerEnter(PointerEventData eventData) { }
 		public virtual void OnPointerExit(PointerEventData eventData) { }
 	}

@@ -1,0 +1,48 @@
+// Each test starts the engine stand-in afresh, with its own data folder; tests run one at a time.
+using System;
+using System.IO;
+using FlipFlopHost;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FlipFlop.Tests
+{
+	public abstract class Harness : IDisposable
+	{
+		protected readonly string data = Path.Combine(Path.GetTempPath(), "flipflop-test-" + Guid.NewGuid().ToString("N"));
+
+		protected Harness()
+		{
+			Environment.SetEnvironmentVariable("FLIPFLOP_DATA", data);
+			foreach (string name in new[] { "FLIPFLOP_LANGUAGE", "FLIPFLOP_SCREEN", "FLIPFLOP_WWW_ROOT", "FLIPFLOP_TEXT_SIZE" })
+				Environment.SetEnvironmentVariable(name, null);
+			EngineHost.Reset();
+		}
+
+		// Starts the host as a player would: the Loader scene, then Main.
+		protected void Launch(float seconds = 10f)
+		{
+			Commands.Start();
+			Run("wait " + seconds);
+		}
+
+		protected string Run(string command)
+		{
+			string output = Commands.Run(command);
+			Assert.DoesNotContain("error:", output);
+			return output;
+		}
+
+		public void Dispose()
+		{
+			EngineHost.Reset();
+			Environment.SetEnvironmentVariable("FLIPFLOP_DATA", null);
+			try {
+				Directory.Delete(data, true);
+			} catch (IOException) {
+			}
+		}
+	}
+}
