@@ -1479,7 +1479,7 @@ public class UpDownManager: Singleton<UpDownManager> {
         yield return new WaitForSeconds(delay);
         for (int i = 0; i < numberToMove; i++) {
             CardInfo card = dealPile.cards[0];
-            card.moveToPile(pile);
+            card.moveToPile(pile, false, false);
             if (faceUp) {
                 card.reveal(dealDelayTime);
             }
