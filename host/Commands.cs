@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -115,9 +116,9 @@ namespace FlipFlopHost
 			}
 			sb.AppendLine("== texts ==");
 			foreach (TMP_Text t in Visible<TMP_Text>(all).Where(t => !string.IsNullOrWhiteSpace(t.text)))
-				sb.AppendLine(t.name + ": " + t.text.Replace("\n", " / "));
+				sb.AppendLine(t.name + ": " + Plain(t.text));
 			foreach (UnityEngine.UI.Text t in Visible<UnityEngine.UI.Text>(all).Where(t => !string.IsNullOrWhiteSpace(t.text)))
-				sb.AppendLine(t.name + ": " + t.text.Replace("\n", " / "));
+				sb.AppendLine(t.name + ": " + Plain(t.text));
 			sb.AppendLine("== buttons ==");
 			sb.AppendLine(string.Join(", ", Tappable(all).Select(go => go.name).Distinct()));
 			return sb.ToString().TrimEnd();
@@ -140,9 +141,12 @@ namespace FlipFlopHost
 			return EngineHost.Objects().Where(g => Receives(g) && (all || OnScreen(g.transform)));
 		}
 
+		// What a text shows: rich-text tags left out, lines joined with " / ".
+		static string Plain(string text) { return Regex.Replace(text, "<[^>]*>", "").Replace("\n", " / ").Trim(); }
+
 		static string Label(GameObject go)
 		{
-			return string.Join(" ", go.GetComponentsInChildren<TMP_Text>().Select(t => t.text)).Trim();
+			return Plain(string.Join(" ", go.GetComponentsInChildren<TMP_Text>().Select(t => t.text)));
 		}
 
 		static string Tap(string rest)
@@ -283,7 +287,8 @@ namespace FlipFlopHost
 				return "error: no deals list for " + words[0];
 			RectTransform content = (RectTransform)SceneKit.Get(view, "content");
 			float rowSize = (float)SceneKit.Get(view, "layoutGroupSize");
-			content.anchoredPosition = new Vector2(content.anchoredPosition.x, int.Parse(words[1]) * rowSize);
+			float top = Mathf.Clamp(int.Parse(words[1]) * rowSize, 0f, Mathf.Max(0f, content.sizeDelta.y - rowSize));
+			content.anchoredPosition = new Vector2(content.anchoredPosition.x, top);
 			EngineHost.Run(0.1f);
 			return "";
 		}

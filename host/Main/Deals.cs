@@ -40,7 +40,6 @@ namespace FlipFlopHost
 			Add<AdjustCanvasScaler>(display);
 			Add<CanvasGroup>(display);
 			dealsDisplay = Add<NumberedDecksDisplayableItem>(display);
-			ParkWhenHidden(dealsDisplay, 20f);
 			DisableComponentVisibilityUpdated disabler = Add<DisableComponentVisibilityUpdated>(display);
 			Set(disabler, "m_toChange", canvas);
 			Set(disabler, "m_enabledOnVisible", true);
@@ -109,11 +108,8 @@ namespace FlipFlopHost
 			GameObject page = UI(name, parent, 0f, 0f, 750f, 1000f);
 			Add<CanvasGroup>(page);
 			DealsView view = Add<DealsView>(page);
-			ParkWhenHidden(view, 3000f);
-			if (!shown) {
+			if (!shown)
 				Set(view, "m_visible", false);
-				page.transform.localPosition = new Vector3(3000f, 0f, 0f);
-			}
 			Set(view, "m_titleName", title);
 			Set(view, "m_suitId", suitId);
 			Set(view, "m_titleText", UText("suit title", page.transform, title, 0f, 400f));
@@ -208,12 +204,6 @@ namespace FlipFlopHost
 				}
 				nextPack();
 			};
-		}
-
-		// The renderer stand-in does not read CanvasGroup alpha: a hidden item is also moved off-screen (x) while it stays active.
-		static void ParkWhenHidden(DisplayableItem item, float x)
-		{
-			item.visibilityUpdated.AddListener(shown => shown.transform.localPosition = new Vector3(shown.visible ? 0f : x, 0f, 0f));
 		}
 
 		static GameObject UI(string name, Transform parent, float x, float y, float width, float height, bool active = true)

@@ -61,6 +61,8 @@ namespace FlipFlopHost
 			rewardsCard.mainMenu = mainMenu;
 			adManager.game = upDown;
 			storeKit.mainMenu = mainMenu;
+			// The title card's way into the purchase menu; the pitch button shows once that menu has closed.
+			Button("unlock full game", mainMenu.titleCard.transform, storeKit.gameObject, "showMenu", "Unlock full game", null, 0f, 0.45f);
 			localization.gameFontData = fontData;
 			foreach (TextLocalizator l in svcLabels)
 				l.gameFontData = fontData;
@@ -88,6 +90,12 @@ namespace FlipFlopHost
 			s.size = new Vector2(40f, 40f);
 			s.color = Color.clear;
 			return s;
+		}
+
+		static float SvcHalfHeight()
+		{
+			Camera cam = UnityEngine.Camera.main;
+			return cam != null ? cam.orthographicSize : 5f;
 		}
 
 		static void BuildAudio()
@@ -121,7 +129,8 @@ namespace FlipFlopHost
 
 		static void BuildNotifications()
 		{
-			notifications = Add<NotificationManager>("Notifications");
+			// The notifier slides between local y 12 (hidden) and 10.04 (shown): its root puts 10.04 just under the screen's top.
+			notifications = Add<NotificationManager>("Notifications", null, 0f, SvcHalfHeight() - 11f);
 			GameObject n = Obj("Notification", notifications.transform, 0f, 12f, false);
 			Sprite("NotificationBack", n.transform, 0f, 0f, "notification").size = new Vector2(10f, 1.6f);
 			notifications.notification = n;
@@ -166,7 +175,7 @@ namespace FlipFlopHost
 			storeKit.adManager = adManager;
 			GameObject target = storeKit.gameObject;
 
-			storeKit.pitchButton = SvcButton("pitch", storeKit.transform, target, "showMenu", "Unlock full game!", 0f, -8.6f, 5f, 1.2f).gameObject;
+			storeKit.pitchButton = SvcButton("pitch", storeKit.transform, target, "showMenu", "Unlock full game!", 0f, 1.4f - SvcHalfHeight(), 5f, 1.2f).gameObject;
 			storeKit.pitchButton.SetActive(false);
 
 			// Hidden at local y 1 (above the screen), shown at -16 + purchaseMenuInY (the screen's middle).
@@ -231,7 +240,7 @@ namespace FlipFlopHost
 			tutorial.tapDelayTime = 0.75f;
 			// Steps slide in from past the right edge and out past the left edge.
 			Camera cam = UnityEngine.Camera.main;
-			float halfW = cam != null ? cam.orthographicSize * cam.aspect : 6f;
+			float halfW = cam != null ? cam.orthographicSize * cam.aspect : 3f;
 			tutorial.leftAnchor = Obj("TutorialLeftAnchor", root, -halfW, 0f);
 			tutorial.rightAnchor = Obj("TutorialRightAnchor", root, halfW, 0f);
 

@@ -89,6 +89,8 @@ namespace UnityEngine
 					endOfFrame = true;
 				else if (y is IEnumerator nested) {
 					stack.Push(nested);
+					if (nested is CustomYieldInstruction)
+						return;
 					continue;
 				} else
 					waitFor = y;
