@@ -232,13 +232,18 @@ namespace FlipFlopHost
 		static string Drag(string rest)
 		{
 			string[] words = rest.Split(' ');
-			int at = Array.FindIndex(words, w => int.TryParse(w, out _));
-			if (at < 1 || at == words.Length - 1)
-				return "error: drag PILE INDEX TOPILE";
-			CardInfo card = FindCard(words.Take(at + 1).ToArray(), out string error);
-			HandManager to = Pile(string.Join(" ", words.Skip(at + 1)));
-			if (card == null || to == null)
-				return error ?? "error: no pile named " + string.Join(" ", words.Skip(at + 1));
+			for (int at = 1; at < words.Length - 1; at++) {
+				HandManager to = Pile(string.Join(" ", words.Skip(at + 1)));
+				if (!int.TryParse(words[at], out _) || Pile(string.Join(" ", words.Take(at))) == null || to == null)
+					continue;
+				CardInfo card = FindCard(words.Take(at + 1).ToArray(), out string error);
+				return card == null ? error : Drag(card, to);
+			}
+			return "error: drag PILE INDEX TOPILE (piles by name, the index counted from 0)";
+		}
+
+		static string Drag(CardInfo card, HandManager to)
+		{
 			Vector3 from = ScreenPoint(card.transform), target = ScreenPoint(to.transform);
 			var data = new PointerEventData(null) { position = from, pressPosition = from };
 			Send<IPointerDownHandler>(card.gameObject, data, (h, d) => h.OnPointerDown(d));

@@ -2200,7 +2200,7 @@ public class UpDownManager: Singleton<UpDownManager> {
             if (u.revealedCard) {
                 u.fromPile.unflipTopCard();
             }
-            u.card.moveToPile(u.fromPile);
+            u.card.moveToPile(u.fromPile, true, false);
 			if (u.cardWasFacedown)
 			{
 					u.card.hide ();
