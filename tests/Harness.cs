@@ -19,6 +19,11 @@ namespace FlipFlop.Tests
 			foreach (string name in new[] { "FLIPFLOP_LANGUAGE", "FLIPFLOP_SCREEN", "FLIPFLOP_WWW_ROOT", "FLIPFLOP_TEXT_SIZE" })
 				Environment.SetEnvironmentVariable(name, null);
 			EngineHost.Reset();
+			// A new start is a new app process: the SDK bridge's static callbacks start empty.
+			UnityHelper.OnAdsSucceed = null;
+			UnityHelper.OnAdsFailed = null;
+			UnityHelper.OnPurchaseSucceed = null;
+			UnityHelper.OnPurchaseFailed = null;
 		}
 
 		// Starts the host as a player would: the Loader scene, then Main.
