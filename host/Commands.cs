@@ -120,7 +120,7 @@ namespace FlipFlopHost
 			foreach (UnityEngine.UI.Text t in Visible<UnityEngine.UI.Text>(all).Where(t => !string.IsNullOrWhiteSpace(t.text)))
 				sb.AppendLine(t.name + ": " + Plain(t.text));
 			sb.AppendLine("== buttons ==");
-			sb.AppendLine(string.Join(", ", Tappable(all).Select(go => go.name).Distinct()));
+			sb.AppendLine(string.Join(", ", Tappable(all).Where(go => go.GetComponent<HandManager>() == null).Select(go => go.name).Distinct()));
 			return sb.ToString().TrimEnd();
 		}
 
