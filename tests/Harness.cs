@@ -1,5 +1,8 @@
 // Each test starts the engine stand-in afresh, with its own data folder; tests run one at a time.
 using System;
+using System.Collections;
+using System.Reflection;
+using Library.Scripts.Utils;
 using System.IO;
 using FlipFlopHost;
 using UnityEngine;
@@ -24,6 +27,7 @@ namespace FlipFlop.Tests
 			UnityHelper.OnAdsFailed = null;
 			UnityHelper.OnPurchaseSucceed = null;
 			UnityHelper.OnPurchaseFailed = null;
+			((IDictionary)typeof(EventPrefs).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		}
 
 		// Starts the host as a player would: the Loader scene, then Main.

@@ -116,8 +116,12 @@ namespace FlipFlopHost
 			upDown.noPlaysRemainObject = noPlaysRemainObject;
 
 			// Hint overlay: a dark sprite over the table; a tap cancels the hints.
-			TWButton cancel = Button("hint overlay", null, game, "cancelHintsButton", "");
-			hintOverlay = cancel.gameObject;
+			// No text on it: a TWButton fades its own text, and that would cancel the overlay's fades.
+			hintOverlay = Obj("hint overlay");
+			Add<BoxCollider>(hintOverlay);
+			TWButton cancel = Add<TWButton>(hintOverlay);
+			cancel.target = game;
+			cancel.message = "cancelHintsButton";
 			hintOverlay.transform.localPosition = new Vector3(0f, 0f, -5f);
 			cancel.GetComponent<BoxCollider>().size = new Vector3(halfW * 2f, halfH * 2f, 0.1f);
 			cancel.audioOn = false;

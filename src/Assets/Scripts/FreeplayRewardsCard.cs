@@ -92,13 +92,13 @@ public class FreeplayRewardsCard : MonoBehaviour {
 			{
 				notifications.add ("+1 Freeplay for <#f1a81f>Five Suit</color> <b>!");
 				int coins = ObscuredPrefs.GetInt ("fiveSuitCoins", 0);
-				ObscuredPrefs.SetInt ("fiveSuitCoins", coins + 1);
+				ObscuredPrefs.SetInt ("fiveSuitCoins", Mathf.Max (coins, 0) + 1);
 			}
 			else
 			{
 				notifications.add ("+1 Freeplay for <#f1a81f>Ex Single Suit</color> <b>!");
 				int coins = ObscuredPrefs.GetInt ("exSingleSuitCoins", 0);
-				ObscuredPrefs.SetInt ("exSingleSuitCoins", coins + 1);
+				ObscuredPrefs.SetInt ("exSingleSuitCoins", Mathf.Max (coins, 0) + 1);
 			}
 			fiveSuitCoinNext = !fiveSuitCoinNext;
 			

@@ -151,9 +151,9 @@ public class Deck {
 		revealed.Sort();
 
 		//check reinforcement piles for four of a kind whose remaining card doesn't line up
+		int lastVal = 0;
 		foreach(List<int> r in reinforcements) {
 			int count = 1;
-			int lastVal = 0;
 			bool wasHere = false;
 			int hereVal = -1;
 			int lastValSeparate = -1;
