@@ -193,6 +193,23 @@ namespace FlipFlop.Tests
 			Assert.Equal(201, NumberedDecksManager.Instance.unlockedGames);
 		}
 
+		// Scrolled, the rows of decks 1-5 are reused for decks 51-55: winning deck 1 then must not mark deck 51.
+		[Fact]
+		public void ReusedRowShowsOnlyItsNewDecksState()
+		{
+			ReturningPlayer(1);
+			Launch();
+			Run("tap numbered deals");
+			Run("wait 1");
+			Run("scroll 1 10");
+			NumberedDecksManager.Instance.availableDecks["1Seeded"].CompleteGame(10000);
+			Run("wait 0.5");
+			string shown = Run("show");
+			Assert.Contains("deck: Deck / #51", shown);
+			Assert.Contains("solved decks: 1/201", shown);
+			Assert.DoesNotContain("solved: solved", shown);
+		}
+
 		// iPhone X (1125 x 2436, 18:9): the notch layout; the deals canvas matches width.
 		[Fact]
 		public void J19_LayoutPerDevice_IPhoneXMovesTheMenusAndDealsForTheNotch()

@@ -22,7 +22,12 @@ namespace FlipFlop.Tests
 			foreach (string name in new[] { "FLIPFLOP_LANGUAGE", "FLIPFLOP_SCREEN", "FLIPFLOP_WWW_ROOT", "FLIPFLOP_TEXT_SIZE" })
 				Environment.SetEnvironmentVariable(name, null);
 			EngineHost.Reset();
-			// A new start is a new app process: the SDK bridge's static callbacks start empty.
+			NewProcess();
+		}
+
+		// A new start is a new app process: the SDK bridge's static callbacks and the prefs listeners start empty.
+		static void NewProcess()
+		{
 			UnityHelper.OnAdsSucceed = null;
 			UnityHelper.OnAdsFailed = null;
 			UnityHelper.OnPurchaseSucceed = null;
@@ -33,6 +38,7 @@ namespace FlipFlop.Tests
 		// Starts the host as a player would: the Loader scene, then Main.
 		protected void Launch(float seconds = 10f)
 		{
+			NewProcess();
 			Commands.Start();
 			Run("wait " + seconds);
 		}

@@ -57,6 +57,8 @@ public class NumberedDeckCard : MonoBehaviour
 
 	public void Initialize(DealsView dealsView, int deckNumber)
 	{
+		if (this.dealsView != null)
+			gameState.stateChanged -= UpdateDisplay;
 		this.dealsView = dealsView;
 		this.deckNumber = deckNumber;
 
