@@ -21,8 +21,6 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { AndroidPluginStandIn.Call(this, methodName, args, typeof(void)); }
 		public T Call<T>(string methodName, params object[] args) { return (T)(AndroidPluginStandIn.Call(this, methodName, args, typeof(T)) ?? default(T)); }
 		public void CallStatic(string methodName, params object[] args) { AndroidPluginStandIn.Call(this, methodName, args, typeof(void)); }
-		public T CallStatic<T>(string methodName, params object[] args) { return (T)(AndroidPluginStandIn.Call(this, methodName, args, typeof(T)) ?? default(T)); }
-		public T Get<T>(string fieldName) { return (T)(AndroidPluginStandIn.Field(this, fieldName, typeof(T)) ?? default(T)); }
 		public T GetStatic<T>(string fieldName) { return (T)(AndroidPluginStandIn.Field(this, fieldName, typeof(T)) ?? default(T)); }
 		public void Dispose() { }
 	}

@@ -35,7 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override bool Equals(object obj) { return obj is ObscuredInt o ? Equals(o) : obj is int i && Decrypt() == i; }
 		public override int GetHashCode() { return Decrypt().GetHashCode(); }
 		public override string ToString() { return Decrypt().ToString(); }
-		public string ToString(string format) { return Decrypt().ToString(format); }
 	}
 
 	[Serializable]
@@ -90,7 +89,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static bool operator ==(ObscuredString a, string b) { return (string)a == b; }
 		public static bool operator !=(ObscuredString a, string b) { return (string)a != b; }
 
-		public int Length { get { return hiddenValue.Length; } }
 		public bool Equals(ObscuredString other) { return (object)other != null && Decrypt() == other.Decrypt(); }
 		public override bool Equals(object obj) { return obj is ObscuredString o ? Equals(o) : obj is string s && Decrypt() == s; }
 		public override int GetHashCode() { return Decrypt().GetHashCode(); }
@@ -188,7 +186,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		}
 
 		public static void SetBool(string key, bool value) { Store(key, TypeBool, new[] { (byte)(value ? 1 : 0) }); }
-		public static bool GetBool(string key) { return GetBool(key, false); }
 		public static bool GetBool(string key, bool defaultValue)
 		{
 			byte[] p = Load(key, TypeBool);

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-	notUsed, linear, easeOutQuad, easeInQuad, easeOutCubic, easeInCubic, easeInOutCubic, easeOutQuart,
+	notUsed, easeOutQuad = 2, easeInQuad, easeOutCubic, easeInCubic, easeInOutCubic, easeOutQuart,
 	easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeOutElastic, punch, pingPong
 }
 

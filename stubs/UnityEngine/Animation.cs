@@ -3,14 +3,13 @@ using System;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	[Serializable]
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0; outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	[Serializable]
@@ -23,20 +22,7 @@ namespace UnityEngine
 		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? Array.Empty<Keyframe>(); Sort(); }
 
-		public int length => keys.Length;
-		public Keyframe this[int index] => keys[index];
-
 		void Sort() => Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-		public int AddKey(Keyframe key)
-		{
-			foreach (Keyframe k in keys) if (k.time == key.time) return -1;
-			var n = new Keyframe[keys.Length + 1];
-			keys.CopyTo(n, 0); n[keys.Length] = key;
-			keys = n; Sort();
-			return Array.IndexOf(keys, key);
-		}
 
 		public float Evaluate(float time)
 		{
@@ -68,15 +54,5 @@ namespace UnityEngine
 			if (mode == WrapMode.PingPong) return start + Mathf.PingPong(time - start, span);
 			return time;
 		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, s), new Keyframe(timeEnd, valueEnd, s, 0));
-		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-			=> new AnimationCurve(new Keyframe(timeStart, valueStart, 0, 0), new Keyframe(timeEnd, valueEnd, 0, 0));
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-			=> new AnimationCurve(new Keyframe(timeStart, value, 0, 0), new Keyframe(timeEnd, value, 0, 0));
 	}
 }

@@ -33,15 +33,6 @@ namespace UnityEngine
 		// Folder that http(s) URLs are served from (FLIPFLOP_WWW_ROOT); null means no network.
 		public static string wwwRoot { get; set; }
 		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
-		public static string version { get; set; } = "1.0";
-		public static string productName { get; set; } = "Flip Flop Solitaire";
-		public static string companyName { get; set; } = "FlipFlop";
-		public static string identifier { get; set; } = "com.flipflop.solitaire";
-		public static string unityVersion => "2019.4.0f1";
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 
 		// Set by Quit(); the host sees it and ends the run.
 		public static bool quitRequested;
@@ -99,7 +90,6 @@ namespace UnityEngine
 			quitRequested = true;
 			quitRequestedEvent?.Invoke();
 		}
-		public static void Quit(int exitCode) => Quit();
 
 		public static void OpenURL(string url)
 		{
@@ -108,15 +98,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
-
 	public static class SystemInfo
 	{
 		public static string deviceModel { get; set; } = "Host";
 		public static string deviceName { get; set; } = "Host";
-		public static DeviceType deviceType => DeviceType.Handheld;
-		public static string operatingSystem => Application.platform + " (stand-in)";
-		public static int systemMemorySize => 4096;
 
 		static string uniqueId, uniqueIdFolder;
 

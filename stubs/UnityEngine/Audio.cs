@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): AudioClip, AudioSource and AudioListener keep their state; nothing is heard.
+// Stand-in for the Unity engine (UnityEngine): AudioClip and AudioSource keep their state; nothing is heard.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -17,14 +17,8 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public float time { get; set; }
-		public float spatialBlend { get; set; }
-		public float panStereo { get; set; }
-		public int priority { get; set; } = 128;
 		// How many times Play and PlayOneShot were called, and the last clip given to PlayOneShot.
 		public int playCount { get; private set; }
 		public AudioClip lastOneShot { get; private set; }
@@ -33,20 +27,7 @@ namespace UnityEngine
 		public bool isPlaying => startedAt >= 0f && (loop || clip != null && Time.time - startedAt < clip.length);
 
 		public void Play() { startedAt = Time.time; playCount++; }
-		public void Play(ulong delay) => Play();
-		public void PlayDelayed(float delay) => Play();
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; playCount++; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
 		public void Stop() { startedAt = -1f; }
-		public void Pause() { startedAt = -1f; }
-		public void UnPause() { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		internal string sceneName;
 	}
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 		internal readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, endOfFrame;
-		internal string invoke;
 		float resumeAt;
 		object waitFor;
 
@@ -47,8 +45,6 @@ namespace UnityEngine
 			this.owner = owner;
 			stack.Push(routine);
 		}
-
-		internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
 
 		internal bool Ready(bool atEndOfFrame)
 		{

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning = 2, Log, Exception }
 
 	public static class Debug
 	{
@@ -22,26 +22,11 @@ namespace UnityEngine
 
 		public static void Log(object message) => Write(LogType.Log, Str(message));
 		public static void Log(object message, Object context) => Write(LogType.Log, Str(message));
-		public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-		public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
 		public static void LogWarning(object message) => Write(LogType.Warning, Str(message));
 		public static void LogWarning(object message, Object context) => Write(LogType.Warning, Str(message));
-		public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-		public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
 		public static void LogError(object message) => Write(LogType.Error, Str(message));
 		public static void LogError(object message, Object context) => Write(LogType.Error, Str(message));
-		public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-		public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
 		public static void LogException(Exception exception) => Write(LogType.Exception, exception == null ? "Null" : exception.ToString(), exception?.StackTrace ?? "");
 		public static void LogException(Exception exception, Object context) => LogException(exception);
-		public static void LogAssertion(object message) => Write(LogType.Assert, Str(message));
-		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message)); }
-		public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-		public static void Break() { }
 	}
 }

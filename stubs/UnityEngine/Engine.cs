@@ -222,13 +222,11 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get { return deltaTime; } }
-		public static float realtimeSinceStartup { get { return time; } }
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Alpha0, Alpha1, Alpha2, Alpha3 }
+	public enum KeyCode { None, Escape, Alpha2 }
 
 	public static class Input
 	{
@@ -236,7 +234,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition;
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
@@ -270,7 +267,7 @@ namespace UnityEngine
 	{
 		public static int width = 1080, height = 1920;
 		public static float dpi = 420f;
-		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait = true, autorotateToPortraitUpsideDown;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight;
 
 		// FLIPFLOP_SCREEN is "WIDTHxHEIGHT", FLIPFLOP_DPI the dots per inch.
 		internal static void ResetFromEnvironment()
@@ -286,7 +283,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 
 		public static Camera main
 		{
@@ -338,8 +334,6 @@ namespace UnityEngine
 			public string name { get; internal set; }
 		}
 
-		public enum LoadSceneMode { Single, Additive }
-
 		public static class SceneManager
 		{
 			public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -349,7 +343,6 @@ namespace UnityEngine
 				return op;
 			}
 
-			public static void LoadScene(string sceneName) { EngineHost.LoadScene(sceneName); }
 			public static Scene GetActiveScene() { return new Scene { name = EngineHost.activeScene }; }
 		}
 	}
@@ -370,9 +363,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		AnimatorStateInfo state;
-		public float speed = 1f;
 
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 
@@ -384,12 +375,5 @@ namespace UnityEngine
 			foreach (StateMachineBehaviour b in behaviours)
 				b.OnStateEnter(this, state, layer);
 		}
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return state; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject, Component, Behaviour, MonoBehaviour): components
-// found by class or interface, activation with the lifecycle messages, SendMessage, coroutines and Invoke.
+// found by class or interface, activation with the lifecycle messages, SendMessage and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { RequireReceiver }
 
 	public sealed class GameObject : Object
 	{
@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] types)
 		{
@@ -47,8 +45,6 @@ namespace UnityEngine
 			EngineHost.Refresh(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		internal void Attach(Component c)
 		{
 			c.gameObject = this;
@@ -75,8 +71,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
 		internal IEnumerable<GameObject> Hierarchy(bool includeInactive)
@@ -106,7 +100,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver, true); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value, options, true); }
 
 		void SendMessage(string methodName, object value, SendMessageOptions options, bool hasValue)
 		{
@@ -130,7 +123,6 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject FindWithTag(string tag) { return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineHost.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -140,18 +132,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } internal set { go = value; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return go.CompareTag(t); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -188,38 +175,8 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.Find(GetType(), methodName, -1);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
-		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this && c.Runs(routine))) c.done = true; }
 		public void StopCoroutine(string methodName) { }
 		public void StopAllCoroutines() { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this)) c.done = true; }
-
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time, -1f)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { StartCoroutine(InvokeLater(methodName, time, repeatRate)); }
-		public void CancelInvoke() { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this && c.invoke != null)) c.done = true; }
-		public void CancelInvoke(string methodName) { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this && c.invoke == methodName)) c.done = true; }
-		public bool IsInvoking(string methodName) { return EngineHost.coroutines.Any(c => c.owner == this && c.invoke == methodName && !c.done); }
-
-		IEnumerator InvokeLater(string methodName, float time, float repeatRate)
-		{
-			EngineHost.coroutines.Last().invoke = methodName;
-			yield return new WaitForSeconds(time);
-			do {
-				Messages.Call(this, Messages.Find(GetType(), methodName, 0), null);
-				if (repeatRate < 0f)
-					yield break;
-				yield return new WaitForSeconds(repeatRate);
-			} while (true);
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// Finds Unity's messages (Awake, Start, Update, ...) by name on a class or its bases, any access.

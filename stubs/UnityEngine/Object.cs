@@ -28,9 +28,7 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
-		public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null, false); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
 
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -53,8 +51,6 @@ namespace UnityEngine
 			if (obj)
 				EngineHost.QueueDestroy(obj, Time.time + t);
 		}
-
-		public static void DestroyImmediate(Object obj) { if (obj) EngineHost.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

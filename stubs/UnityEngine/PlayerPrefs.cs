@@ -7,11 +7,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string message) : base(message) { }
-	}
-
 	public static class PlayerPrefs
 	{
 		public const string FileName = "playerprefs.json";
@@ -80,10 +75,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 		public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-		public static int GetInt(string key) => Get(key, 0);
 		public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-		public static float GetFloat(string key) => Get(key, 0f);
-		public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
 		public static string GetString(string key) => Get(key, "");
 		public static bool HasKey(string key) { lock (gate) return key != null && values.ContainsKey(key); }
 		public static void DeleteKey(string key) { lock (gate) if (key != null) values.Remove(key); }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.SocialPlatforms): the namespace a script imports; no social service here.
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserScope { Global, FriendsOnly }
-	public enum TimeScope { Today, Week, AllTime }
 }

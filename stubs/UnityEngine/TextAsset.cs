@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): TextAsset and Font assets.
-using System;
+// Stand-in for the Unity engine (UnityEngine): TextAsset.
 using System.Text;
 
 namespace UnityEngine
@@ -8,11 +7,8 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-		public TextAsset(byte[] bytes) { data = bytes ?? Array.Empty<byte>(); }
 
-		public byte[] bytes => (byte[])data.Clone();
 		public string text
 		{
 			get
@@ -21,15 +17,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(data, skip, data.Length - skip);
 			}
 		}
-		public long dataSize => data.Length;
 		public override string ToString() => text;
-	}
-
-	public class Font : Object
-	{
-		public Font() { }
-		public Font(string name) { this.name = name; }
-		public int fontSize { get; set; }
-		public bool dynamic => true;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Texture2D kept as pixels in memory, with a real EncodeToPNG; Sprite.
+// Stand-in for the Unity engine (UnityEngine): Texture2D kept as pixels in memory, with a real EncodeToPNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -6,17 +6,13 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, RGB565 = 7, R16 = 9, DXT1 = 10 }
+	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public TextureWrapMode wrapMode { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public int anisoLevel { get; set; } = 1;
 	}
 
 	public class Texture2D : Texture
@@ -36,10 +32,8 @@ namespace UnityEngine
 			// Starts opaque white, so it is predictable.
 			for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color(1f, 1f, 1f, 1f);
 		}
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
 
 		public TextureFormat format { get; private set; }
-		public override int width { get => w; set { } }
 		public override int height { get => h; set { } }
 
 		bool HasAlpha => format != TextureFormat.RGB24 && format != TextureFormat.RGB565 && format != TextureFormat.DXT1 && format != TextureFormat.R16;
@@ -58,39 +52,11 @@ namespace UnityEngine
 		}
 
 		public Color GetPixel(int x, int y) => w == 0 || h == 0 ? Color.clear : pixels[Wrap(y, h) * w + Wrap(x, w)];
-		public Color GetPixelBilinear(float u, float v) => GetPixel(Mathf.FloorToInt(u * w), Mathf.FloorToInt(v * h));
 
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x < 0 || y < 0 || x >= w || y >= h) return;
 			pixels[y * w + x] = Store(color);
-		}
-
-		public Color[] GetPixels() => (Color[])pixels.Clone();
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			var r = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++)
-					r[j * blockWidth + i] = GetPixel(x + i, y + j);
-			return r;
-		}
-		public void SetPixels(Color[] colors)
-		{
-			if (colors == null || colors.Length != pixels.Length) throw new ArgumentException("Array size must match the texture size");
-			for (int i = 0; i < colors.Length; i++) pixels[i] = Store(colors[i]);
-		}
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++)
-					SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-		}
-		public Color32[] GetPixels32() { var r = new Color32[pixels.Length]; for (int i = 0; i < r.Length; i++) r[i] = pixels[i]; return r; }
-		public void SetPixels32(Color32[] colors)
-		{
-			if (colors == null || colors.Length != pixels.Length) throw new ArgumentException("Array size must match the texture size");
-			for (int i = 0; i < colors.Length; i++) pixels[i] = Store(colors[i]);
 		}
 
 		// The screen is blank: the read area becomes blankScreenColor.
@@ -104,15 +70,6 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
 
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-		public bool Resize(int width, int height)
-		{
-			w = Math.Max(0, width); h = Math.Max(0, height);
-			pixels = new Color[w * h];
-			return true;
-		}
 
 		// A real PNG: 8-bit RGBA, filter type 0 on every row, top row first (Unity's y runs bottom-up).
 		public byte[] EncodeToPNG()
@@ -173,24 +130,6 @@ namespace UnityEngine
 			}
 			for (int i = start; i < start + length; i++) crc = crcTable[(crc ^ data[i]) & 0xFF] ^ (crc >> 8);
 			return crc;
-		}
-	}
-
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Rect textureRect => rect;
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100f;
-		public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f),
-			new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			// pivot is given in 0..1 of the rect; kept in pixels, as Sprite.pivot is.
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
 		}
 	}
 }

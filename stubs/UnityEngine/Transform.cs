@@ -42,8 +42,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 world = position, scale = lossyScale, angles = eulerAngles;
@@ -109,13 +107,7 @@ namespace UnityEngine
 			set { localEulerAngles = value.eulerAngles; }
 		}
 
-		public void Translate(Vector3 v) { position += v; }
-		public void Rotate(Vector3 angles) { localEulerAngles += angles; }
-
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
 
 		public void SetSiblingIndex(int index)
 		{
@@ -137,7 +129,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform p) { return this == p || parentField != null && parentField.IsChildOf(p); }
 		internal string Path() { return parentField == null ? name : parentField.Path() + "/" + name; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}

@@ -18,10 +18,6 @@ namespace UnityEngine
 		}
 
 		public string url { get; }
-		public bool isDone => true;
-		public float progress => 1f;
-		public float uploadProgress => 1f;
-		public int bytesDownloaded => data.Length;
 		public string error { get; private set; }
 		public byte[] bytes => data;
 		public string text
@@ -35,7 +31,6 @@ namespace UnityEngine
 		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 		public override bool keepWaiting => false;
 
-		public Texture2D texture { get { Debug.LogError("WWW.texture: images are not decoded by the stand-in"); return new Texture2D(2, 2); } }
 		public AssetBundle assetBundle { get { Debug.LogError("WWW.assetBundle: '" + url + "' is not an asset bundle"); return null; } }
 
 		public void Dispose() { }

@@ -28,14 +28,6 @@ public class tk2dSprite : MonoBehaviour
 		_spriteId = newSpriteId;
 	}
 
-	public bool SetSprite(string spriteName)
-	{
-		int id = GetSpriteIdByName(spriteName);
-		if (id < 0) { Debug.LogError("tk2dSprite: no sprite named '" + spriteName + "'"); return false; }
-		SetSprite(id);
-		return true;
-	}
-
 	// Local-space bounds of the sprite's mesh, centred on it (the transform's scale is not applied, as in tk2d).
 	public Bounds GetBounds() { return new Bounds(Vector3.zero, new Vector3(size.x, size.y, 0f)); }
 }
