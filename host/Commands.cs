@@ -109,7 +109,7 @@ namespace FlipFlopHost
 		{
 			var sb = new StringBuilder();
 			UpDownManager g = Game;
-			if (g != null && g.allHands.Count > 0 && g.gameStarted) {
+			if (g != null && g.gameStarted && Piles(g).Any(h => h.cards.Count > 0)) {
 				sb.AppendLine("== table (moves " + SceneKit.Get(g, "numMoves") + ") ==");
 				foreach (HandManager h in Piles(g))
 					sb.AppendLine(h.name + ": " + string.Join(" ", h.cards.Select(CardName)));
