@@ -138,7 +138,7 @@ namespace FlipFlopHost
 
 		static IEnumerable<GameObject> Tappable(bool all)
 		{
-			return EngineHost.Objects().Where(g => Receives(g) && (all || OnScreen(g.transform)));
+			return EngineHost.SceneObjects().Where(g => Receives(g) && (all || OnScreen(g.transform)));
 		}
 
 		// What a text shows: rich-text tags left out, lines joined with " / ".

@@ -1,4 +1,5 @@
 // The game's two scenes, "Loader" and "Main", built in code as the Unity scene files would hold them.
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using static FlipFlopHost.SceneKit;
@@ -18,6 +19,17 @@ namespace FlipFlopHost
 			Camera();
 			Loader loader = Add<Loader>("Loader");
 			loader.loadingSlider = Add<Slider>("LoadingSlider", loader.transform);
+		}
+
+		// A static label shown in the player's language (TextLocalizator), with the Chinese font from GameFontData.
+		static TextLocalizator Label(TMP_Text text, TextLocalizatorEnum.TextState key)
+		{
+			TextLocalizator l = Add<TextLocalizator>(text.gameObject);
+			Set(l, "textKey", key);
+			Set(l, "SmallSize", text.fontSize * 0.8f);
+			Set(l, "SmallSize2", text.fontSize * 0.7f);
+			l.gameFontData = fontData;
+			return l;
 		}
 
 		static Camera Camera()

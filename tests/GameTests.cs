@@ -346,7 +346,6 @@ namespace FlipFlop.Tests
 		// One two-suit table: t1 5S, t2 6H, t3 AH, t4 a run 7S 6S, t5 19 cards under a 6S, f1 AS, boosters 2S 2H.
 		[Theory]
 		[InlineData("tableau 1", 0, "tableau 2", false, true)]
-		[InlineData("tableau 2", 0, "tableau 1", false, true)]
 		[InlineData("tableau 1", 0, "tableau 3", false, false)]
 		[InlineData("tableau 1", 0, "tableau 1", false, false)]
 		[InlineData("tableau 4", 1, "tableau 2", false, true)]

@@ -46,7 +46,7 @@ namespace FlipFlopHost
 			Set(disabler, "m_displayableItem", dealsDisplay);
 
 			TextMeshProUGUI header = UText("deals title", display.transform, "Numbered Deals", 0f, 560f);
-			Localize(header.gameObject, TextLocalizatorEnum.TextState.numbereddeals);
+			Label(header, TextLocalizatorEnum.TextState.numbereddeals);
 			iPhoneXAdjustThis headerAdjust = Add<iPhoneXAdjustThis>(header.gameObject);
 			headerAdjust.position = new Vector3(0f, -60f, 0f);
 			headerAdjust.scale = new Vector3(-0.1f, -0.1f, 0f);
@@ -55,7 +55,7 @@ namespace FlipFlopHost
 			headerAdjust.rtHeight = 80f;
 
 			dealsBack = UIButton("deals back", display.transform, "Back", -280f, 560f);
-			Localize(dealsBack.gameObject, TextLocalizatorEnum.TextState.back);
+			Label(dealsBack.GetComponent<TMP_Text>(), TextLocalizatorEnum.TextState.back);
 			NotiPhoneXAdjustThis backAdjust = Add<NotiPhoneXAdjustThis>(dealsBack.gameObject);
 			backAdjust.position = new Vector3(0f, 30f, 0f);
 			backAdjust.scale = Vector3.zero;
@@ -88,8 +88,7 @@ namespace FlipFlopHost
 			// A tab shows its suit's view and hides the others (persistent onClick calls).
 			for (int i = 0; i < names.Length; i++) {
 				GameObject tab = UI(names[i], pages.transform, -300f + 120f * i, 480f, 110f, 60f);
-				UText(tab, titles[i]);
-				Localize(tab, keys[i]);
+				Label(UText(tab, titles[i]), keys[i]);
 				Button button = Add<Button>(tab);
 				for (int j = 0; j < dealsViews.Count; j++)
 					button.onClick.AddListener(j == i ? (UnityAction)dealsViews[j].Show : dealsViews[j].Hide);
@@ -178,10 +177,6 @@ namespace FlipFlopHost
 
 		static void WireDeals()
 		{
-			if (mainMenu.numberedDealsDisplay == null)
-				mainMenu.numberedDealsDisplay = dealsDisplay;
-			if (mainMenu.numberedDeckView == null)
-				mainMenu.numberedDeckView = dealsDisplay;
 			dealsBack.target = mainMenu.gameObject;
 			dealsBack.message = "backFromNumberDecks";
 			buyDecks.target = storeKit.gameObject;
@@ -232,11 +227,6 @@ namespace FlipFlopHost
 			GameObject go = UI(name, parent, x, y, 160f, 80f);
 			UText(go, label);
 			return Add<TWButton>(go);
-		}
-
-		static void Localize(GameObject go, TextLocalizatorEnum.TextState key)
-		{
-			Set(Add<TextLocalizator>(go), "textKey", key);
 		}
 
 		static AAA_Setting Aspect(bool addValues, Vector3 position, Vector3 scale, RectTransform rect, float width, float height)

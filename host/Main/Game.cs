@@ -288,11 +288,7 @@ namespace FlipFlopHost
 			achievementHandler.notifications = notifications;
 
 			// The list page lives in the achievements panel, shown with it.
-			GameObject content = achievementsList != null ? achievementsList.content : null;
-			if (content != null)
-				achievementPage.transform.SetParent(content.transform, false);
-			else
-				achievementPage.SetActive(false);
+			achievementPage.transform.SetParent(achievementsList.content.transform, false);
 		}
 	}
 }

@@ -45,15 +45,15 @@ namespace FlipFlopHost
 			Text("FlipFlopTitle", title.transform, "Flip Flop Solitaire", 0f, 0.5f);
 			mainMenu.titleCardBack = Sprite("TitleCardBack", title.transform, 0f, 0f, "titleCardBack").gameObject;
 			TWButton options = Button("options", title.transform, null, "show", "Options", null, -0.35f, 0.3f);
-			MenuLabel(options.text, TextKey.options);
+			Label(options.text, TextKey.options);
 			mainMenu.titleCardOptions = options.gameObject;
 			TWButton achievements = Button("achievements", title.transform, null, "show", "Achievements", null, 0.35f, 0.3f);
-			MenuLabel(achievements.text, TextKey.achievements);
+			Label(achievements.text, TextKey.achievements);
 			mainMenu.titleCardAchievements = achievements.gameObject;
 			menuChoice = Obj("ModeButtons", title.transform, 0f, 0.15f);
 			mainMenu.modeButtons = menuChoice;
-			MenuLabel(Button("standard game", menuChoice.transform, mainMenu.gameObject, "transitionFromChoiceMenu", "Standard game", null, -0.3f, 0f).text, TextKey.standardgame);
-			MenuLabel(Button("numbered deals", menuChoice.transform, mainMenu.gameObject, "goToNumberedDeals", "Numbered deals", null, 0.3f, 0f).text, TextKey.numbereddeals);
+			Label(Button("standard game", menuChoice.transform, mainMenu.gameObject, "transitionFromChoiceMenu", "Standard game", null, -0.3f, 0f).text, TextKey.standardgame);
+			Label(Button("numbered deals", menuChoice.transform, mainMenu.gameObject, "goToNumberedDeals", "Numbered deals", null, 0.3f, 0f).text, TextKey.numbereddeals);
 
 			// Six mode cards stacked from the top; each rises 2.46 when it or a card under it is opened.
 			menuCards = new List<MenuCardObject>();
@@ -66,15 +66,15 @@ namespace FlipFlopHost
 			// Exit menu (shown from the SDK's exit callback), off-screen below.
 			menuExit = Obj("ExitMenu", mainMenu.transform, 0f, -10.25f, false);
 			mainMenu.exitMenu = menuExit;
-			MenuLabel(Text("exit question", menuExit.transform, "Exit the game?", 0f, 1f), TextKey.exitgame);
-			MenuLabel(Button("yes", menuExit.transform, mainMenu.gameObject, "QuitGame", "Yes", null, -1f, 0f).text, TextKey.yes);
-			MenuLabel(Button("no", menuExit.transform, mainMenu.gameObject, "HideExitMenu", "No", null, 1f, 0f).text, TextKey.no);
+			Label(Text("exit question", menuExit.transform, "Exit the game?", 0f, 1f), TextKey.exitgame);
+			Label(Button("yes", menuExit.transform, mainMenu.gameObject, "QuitGame", "Yes", null, -1f, 0f).text, TextKey.yes);
+			Label(Button("no", menuExit.transform, mainMenu.gameObject, "HideExitMenu", "No", null, 1f, 0f).text, TextKey.no);
 
 			// More games: a panel above the screen whose tab peeks in with the menu; tapped, it slides down over a fade.
 			moreGamesView = Add<NoodleMoreGamesView>("MoreGames", mainMenu.transform, 0f, 9f);
 			mainMenu.moreGames = moreGamesView.gameObject;
 			TWButton moreGamesTab = Button("more games", moreGamesView.transform, moreGamesView.gameObject, "toggle", "More games", null, 0f, -3.3f);
-			MenuLabel(moreGamesTab.text, TextKey.moregames);
+			Label(moreGamesTab.text, TextKey.moregames);
 			mainMenu.moreGamesButton = moreGamesTab;
 			moreGamesView.button = moreGamesTab;
 			Text("more games list", moreGamesView.transform, "Games by Zalmevel and Milera", 0f, 5.5f);
@@ -135,7 +135,7 @@ namespace FlipFlopHost
 			card.cardButton = Button(mode, t, card.gameObject, "toggleVisiblity", menuModeTitles[i], null, -0.2f, 0f);
 			card.cardButton.useDisabledStateArt = false;
 			card.title = card.cardButton.text;
-			MenuLabel(card.title, menuModeKeys[i]);
+			Label(card.title, menuModeKeys[i]);
 
 			card.bestTime = Button(mode + " best time", t, card.gameObject, "openLeaderboard", "", "bestTime_" + code, -0.2f, -0.1f);
 			card.totalPlays = Button(mode + " fewest moves", t, card.gameObject, "openLeaderboard", "", "bestMoves_" + code, -0.2f, -0.16f);
@@ -155,12 +155,12 @@ namespace FlipFlopHost
 
 			card.playButton = Button("play", t, card.gameObject, "play", "Play", null, 0.3f, -0.2f);
 			card.playButton.alsoDisable = Text("play icon", card.playButton.transform);
-			MenuLabel(card.playButton.text, TextKey.play);
+			Label(card.playButton.text, TextKey.play);
 			card.playButton.gameObject.SetActive(false);
 			if (code != 1) {
 				card.playVideoButton = Button("play video", t, card.gameObject, "PlayVideo", "Watch a video", null, 0.3f, -0.2f);
 				card.playVideoButton.alsoDisable = Text("play video icon", card.playVideoButton.transform);
-				MenuLabel(card.playVideoButton.text, TextKey.playvideo);
+				Label(card.playVideoButton.text, TextKey.playvideo);
 				card.playVideoButton.gameObject.SetActive(false);
 			}
 			return card;
@@ -173,8 +173,8 @@ namespace FlipFlopHost
 			GameObject content = Obj("OptionsContent", optionsMenu.transform, 0f, -28f, false);
 			optionsMenu.content = content;
 			Transform c = content.transform;
-			MenuLabel(Text("options title", c, "Options", 0f, 4.4f), TextKey.options);
-			MenuLabel(Button("back", c, optionsMenu.gameObject, "hide", "Back", null, 0f, -4.2f).text, TextKey.back);
+			Label(Text("options title", c, "Options", 0f, 4.4f), TextKey.options);
+			Label(Button("back", c, optionsMenu.gameObject, "hide", "Back", null, 0f, -4.2f).text, TextKey.back);
 
 			// Sample cards showing the palette, card back and big numbers.
 			GameObject samples = Obj("SampleCards", c, -0.14f, 0.2f);
@@ -188,19 +188,19 @@ namespace FlipFlopHost
 			Transform p1 = page1.transform, p2 = page2.transform;
 			GameObject om = optionsMenu.gameObject;
 			TWButton color = Button("card color", p1, om, "nextColor", "Card color", null, 0f, 1.6f);
-			MenuLabel(color.text, TextKey.cardcolor);
+			Label(color.text, TextKey.cardcolor);
 			TWButton back = Button("card back", p1, om, "nextCardBack", "Card back", null, 0f, 1f);
-			MenuLabel(back.text, TextKey.cardback);
+			Label(back.text, TextKey.cardback);
 			TWButton pattern = Button("background", p1, om, "nextBackground", "Background", null, 0f, 0.4f);
-			MenuLabel(pattern.text, TextKey.background);
+			Label(pattern.text, TextKey.background);
 			optionsMenu.TMP_bigNumbers = Button("big numbers", p1, om, "toggleBigNumbers", "Small card numbers", null, 0f, -0.2f).text;
 			TWButton suit = Button("single suit color", p1, om, "toggleSingleSuit", "Single suit color", null, -0.4f, -0.8f);
-			MenuLabel(suit.text, TextKey.singlesuitcolor);
+			Label(suit.text, TextKey.singlesuitcolor);
 			optionsMenu.TMP_suit = Text("suit", p1, "C", 1.8f, -0.8f);
 			optionsMenu.disableForFree = new[] { color, back, pattern, suit };
 
 			// Volume: a knob dragged along its bar (ZUISlider) setting the level through AudioSlider.
-			MenuLabel(Text("volume label", p1, "Volume", 0f, -1.5f), TextKey.volume);
+			Label(Text("volume label", p1, "Volume", 0f, -1.5f), TextKey.volume);
 			GameObject bar = Sprite("volume bar", p1, 0f, -2.1f, "sliderBar").gameObject;
 			bar.transform.localScale = new Vector3(2.4f, 1f, 1f);
 			ZUISlider slider = Add<ZUISlider>("volume slider", p1, 0f, -2.1f);
@@ -210,7 +210,7 @@ namespace FlipFlopHost
 			slider.audioSlider.minLevel = 0f;
 			slider.audioSlider.maxLevel = 1f;
 			slider.TMP_Expression = Text("volume face", slider.transform, "L", 0f, 0.4f);
-			MenuLabel(Button("next page", p1, om, "gotoPage2", "Next", null, 1.5f, -3.3f).text, TextKey.nextpage);
+			Label(Button("next page", p1, om, "gotoPage2", "Next", null, 1.5f, -3.3f).text, TextKey.nextpage);
 
 			TWButton battery = Button("conserve battery", p2, om, "toggleConserveBattery", "Conserve battery: Off", null, 0f, 1.6f);
 			optionsMenu.conserveBattery = battery;
@@ -218,7 +218,7 @@ namespace FlipFlopHost
 			optionsMenu.TMP_clockMode = Button("clock", p2, om, "toggleClockMode", "Clock:", null, 0f, 1f).text;
 			optionsMenu.TMP_haptics = Button("haptics", p2, om, "toggleHaptics", "Haptics: ", null, 0f, 0.4f).text;
 			optionsMenu.TMP_ambientAudio = Button("ambient audio", p2, om, "nextAmbient", "Ambient audio:", null, 0f, -0.2f).text;
-			MenuLabel(Button("previous page", p2, om, "gotoPage1", "Previous", null, -1.5f, -3.3f).text, TextKey.prevpage);
+			Label(Button("previous page", p2, om, "gotoPage1", "Previous", null, -1.5f, -3.3f).text, TextKey.prevpage);
 		}
 
 		static CardInfo BuildSampleCard(Transform parent, int value, int suit, float x)
@@ -249,26 +249,15 @@ namespace FlipFlopHost
 			achievementsList.mainMenu = mainMenu;
 			GameObject content = Obj("AchievementsContent", achievementsList.transform, 0f, -42f, false);
 			achievementsList.content = content;
-			MenuLabel(Text("achievements title", content.transform, "Achievements", 0f, 3.1f), TextKey.achievements);
-			MenuLabel(Button("back", content.transform, achievementsList.gameObject, "hide", "Back", null, 0f, -4.5f).text, TextKey.back);
-		}
-
-		// A static label shown in the player's language (TextLocalizator), with the Chinese font from GameFontData.
-		static TextLocalizator MenuLabel(TextMeshPro text, TextKey key)
-		{
-			TextLocalizator l = Add<TextLocalizator>(text.gameObject);
-			Set(l, "textKey", key);
-			Set(l, "SmallSize", text.fontSize * 0.8f);
-			Set(l, "SmallSize2", text.fontSize * 0.7f);
-			l.gameFontData = fontData;
-			return l;
+			Label(Text("achievements title", content.transform, "Achievements", 0f, 3.1f), TextKey.achievements);
+			Label(Button("back", content.transform, achievementsList.gameObject, "hide", "Back", null, 0f, -4.5f).text, TextKey.back);
 		}
 
 		static void WireMenus()
 		{
 			mainMenu.purchaseManager = purchaseManager;
 			mainMenu.storekitManager = storeKit;
-			mainMenu.iCloud = icloud != null ? icloud : upDown.icloud;
+			mainMenu.iCloud = icloud;
 			mainMenu.numberedDealsDisplay = dealsDisplay;
 			mainMenu.numberedDeckView = dealsDisplay as NumberedDecksDisplayableItem;
 			mainMenu.titleCardOptions.GetComponent<TWButton>().target = optionsMenu.gameObject;
@@ -287,14 +276,6 @@ namespace FlipFlopHost
 			achievementsList.achievements = achievementHandler;
 
 			moreGamesView.cam = UnityEngine.Camera.main;
-			if (localization != null && localization.gameFontData == null)
-				localization.gameFontData = fontData;
-			if (upDown.mainMenu == null)
-				upDown.mainMenu = mainMenu;
-			if (upDown.optionsMenu == null)
-				upDown.optionsMenu = optionsMenu;
-			if (upDown.achievementsManager == null)
-				upDown.achievementsManager = achievementsList;
 		}
 	}
 }

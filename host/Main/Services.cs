@@ -21,11 +21,9 @@ namespace FlipFlopHost
 		internal static NoodleBackHandler backHandler;
 		internal static LocalizationText localization;
 
-		static List<TextLocalizator> svcLabels;
 
 		static void BuildServices()
 		{
-			svcLabels = new List<TextLocalizator>();
 			// Roots that call DontDestroyOnLoad stay roots of their own.
 			backHandler = Add<NoodleBackHandler>("NoodleBackHandler");
 			localization = Add<LocalizationText>("LocalizationText");
@@ -64,8 +62,6 @@ namespace FlipFlopHost
 			// The title card's way into the purchase menu; the pitch button shows once that menu has closed.
 			Button("unlock full game", mainMenu.titleCard.transform, storeKit.gameObject, "showMenu", "Unlock full game", null, 0f, 0.45f);
 			localization.gameFontData = fontData;
-			foreach (TextLocalizator l in svcLabels)
-				l.gameFontData = fontData;
 		}
 
 		// A button whose collider is known before its Awake, so disable() works while it is still inactive.
@@ -75,13 +71,6 @@ namespace FlipFlopHost
 			b.collider = b.GetComponent<BoxCollider>();
 			b.collider.size = new Vector3(w, h, 1f);
 			return b;
-		}
-
-		static void SvcLocalize(TMP_Text text, TextLocalizatorEnum.TextState key)
-		{
-			TextLocalizator l = Add<TextLocalizator>(text.gameObject);
-			Set(l, "textKey", key);
-			svcLabels.Add(l);
 		}
 
 		static tk2dSprite SvcBackdrop(string name, Transform parent)
@@ -184,17 +173,17 @@ namespace FlipFlopHost
 			storeKit.purchaseMenu = menu;
 			Sprite("PurchaseMenuBack", menu.transform, 0f, 0f, "purchasemenu").size = new Vector2(10f, 14f);
 			TextMeshPro title = Text("PurchaseTitle", menu.transform, "Unlock full game", 0f, 4.5f);
-			SvcLocalize(title, TextLocalizatorEnum.TextState.unlockfullgame);
+			Label(title, TextLocalizatorEnum.TextState.unlockfullgame);
 			storeKit.buyText = Text("PurchasePitch", menu.transform, "No ads, unlimited plays and undos in every mode, and more numbered decks.", 0f, 2.8f);
 			storeKit.costButtonText = Text("PurchasePrice", menu.transform, " -", 0f, 1.6f);
 			storeKit.button1 = SvcButton("unlock", menu.transform, target, "unlockFullGame", "Unlock full game", 0f, 0.3f, 5f);
-			SvcLocalize(storeKit.button1.text, TextLocalizatorEnum.TextState.unlockfullgame);
+			Label(storeKit.button1.text, TextLocalizatorEnum.TextState.unlockfullgame);
 			storeKit.button2 = SvcButton("restore", menu.transform, target, "RestorePurchases", "Restore purchases", 0f, -1.2f, 5f);
-			SvcLocalize(storeKit.button2.text, TextLocalizatorEnum.TextState.restorepurchases);
+			Label(storeKit.button2.text, TextLocalizatorEnum.TextState.restorepurchases);
 			storeKit.thanksText = Text("PurchaseThanks", menu.transform, "Thank you! The full game is unlocked.", 0f, 0.3f).gameObject;
 			storeKit.thanksText.SetActive(false);
 			TWButton back = SvcButton("back", menu.transform, target, "hideMenu", "Back", 0f, -4.5f);
-			SvcLocalize(back.text, TextLocalizatorEnum.TextState.back);
+			Label(back.text, TextLocalizatorEnum.TextState.back);
 
 			purchasingBlock = Add<PurchasingBlock>("PurchasingBlock");
 			GameObject block = Obj("PurchasingBlocker", purchasingBlock.transform, 0f, 0f, false);
@@ -271,9 +260,9 @@ namespace FlipFlopHost
 			}
 			TutorialStep question = tutorial.tutorials[9];
 			TWButton novice = SvcButton("novice", question.transform, target, "setNovice", "Novice", -2f, -2f);
-			SvcLocalize(novice.text, TextLocalizatorEnum.TextState.novice);
+			Label(novice.text, TextLocalizatorEnum.TextState.novice);
 			TWButton expert = SvcButton("expert", question.transform, target, "setExpert", "Expert", 2f, -2f);
-			SvcLocalize(expert.text, TextLocalizatorEnum.TextState.expert);
+			Label(expert.text, TextLocalizatorEnum.TextState.expert);
 
 			tutorial.tutorials[0].nextStep = tutorial.tutorials[1];
 			tutorial.tutorials[1].nextStep = tutorial.tutorials[2];

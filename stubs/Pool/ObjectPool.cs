@@ -28,7 +28,7 @@ public static class ObjectPool
 		}
 		else
 		{
-			obj = Object.Instantiate(prefab, parent, false);
+			obj = Object.Instantiate(prefab, parent);
 			obj.transform.localPosition = localPosition;
 			obj.transform.localRotation = Quaternion.identity;
 		}

@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		// Objects made inside Build are woken together when it ends, as a loaded scene's are.
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			suspended = true;
 			try {
@@ -69,7 +69,7 @@ namespace UnityEngine
 			Build(scenes[name]);
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects() { return allObjects.Where(g => !g.destroyed && !g.isPrefab); }
+		public static IEnumerable<GameObject> SceneObjects() { return allObjects.Where(g => !g.destroyed && !g.isPrefab); }
 
 		// Awake, OnEnable and OnDisable for every behaviour under go, as its activation now stands.
 		internal static void Refresh(GameObject go)
@@ -213,8 +213,6 @@ namespace UnityEngine
 				Messages.Send(b, "OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
-
-		public static IEnumerable<GameObject> Objects() { return SceneObjects(); }
 	}
 
 	public static class Time

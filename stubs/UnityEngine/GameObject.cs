@@ -118,7 +118,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || name.Contains('/') && g.transform.Path().EndsWith(name)));
+			return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }

@@ -29,19 +29,11 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
 
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T clone = (T)Cloner.Clone(original, parent, worldPositionStays);
-			return clone;
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Cloner.Clone(original, parent, false, position, rotation);
+			return (T)Cloner.Clone(original, null, position, rotation);
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -72,14 +64,8 @@ namespace UnityEngine
 	// [Serializable] objects copied deep, references into the original hierarchy pointed at the clones.
 	static class Cloner
 	{
-		public static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion? rotation = null)
+		public static Object Clone(Object original, Transform parent, Vector3? position = null, Quaternion? rotation = null)
 		{
-			if (original is ScriptableObject so) {
-				var copy = (ScriptableObject)Activator.CreateInstance(so.GetType());
-				CopyFields(so, copy, new Dictionary<Object, Object>());
-				copy.name = so.name + "(Clone)";
-				return copy;
-			}
 			GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			bool suspended = EngineHost.suspended;
@@ -93,15 +79,10 @@ namespace UnityEngine
 				if (pair.Value is Component c)
 					SerializedFields.FillDefaults(c);
 			Transform t = clone.transform;
+			t.SetParent(parent, false);
 			if (position.HasValue) {
-				t.SetParent(parent, false);
 				t.position = position.Value;
 				t.rotation = rotation.Value;
-			} else if (parent != null) {
-				Vector3 world = srcGo.transform.position;
-				t.SetParent(parent, false);
-				if (worldPositionStays)
-					t.position = world;
 			}
 			EngineHost.suspended = suspended;
 			EngineHost.Refresh(clone);

@@ -120,16 +120,7 @@ namespace UnityEngine
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-				if ((t = t?.children.FirstOrDefault(c => c.name == part)) == null)
-					return null;
-			return t;
-		}
-
-		internal string Path() { return parentField == null ? name : parentField.Path() + "/" + name; }
+		public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 

@@ -10,10 +10,6 @@ namespace Library.Scripts.UI.DisplayCollection.Tweens {
 			get { return m_tweenTime; }
 		}
 
-		protected override void Awake() {
-			base.Awake();
-		}
-
 		protected virtual void OnEnable() {
 			UpdateDisplay(visible, true);
 		}
