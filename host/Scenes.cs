@@ -21,6 +21,8 @@ namespace FlipFlopHost
 			loader.loadingSlider = Add<Slider>("LoadingSlider", loader.transform);
 		}
 
+		internal static GameFontData fontData;
+
 		// A static label shown in the player's language (TextLocalizator), with the Chinese font from GameFontData.
 		static TextLocalizator Label(TMP_Text text, TextLocalizatorEnum.TextState key)
 		{
@@ -44,6 +46,13 @@ namespace FlipFlopHost
 		static void Build()
 		{
 			Camera();
+			// The fonts of every label (TextLocalizator, LocalizationText).
+			fontData = ScriptableObject.CreateInstance<GameFontData>();
+			fontData.name = "GameFontData";
+			fontData.English = ScriptableObject.CreateInstance<TMP_FontAsset>();
+			fontData.English.name = "English SDF";
+			fontData.ChineseSimplified = ScriptableObject.CreateInstance<TMP_FontAsset>();
+			fontData.ChineseSimplified.name = "ChineseSimplified SDF";
 			BuildGame();
 			BuildMenus();
 			BuildServices();

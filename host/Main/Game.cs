@@ -2,6 +2,7 @@
 using UnityEngine;
 using TMPro;
 using static FlipFlopHost.SceneKit;
+using TextKey = TextLocalizatorEnum.TextState;
 
 namespace FlipFlopHost
 {
@@ -206,16 +207,19 @@ namespace FlipFlopHost
 			GameObject game = upDown.gameObject;
 			topBar = Obj("TopBar", null, 0f, halfH - 0.5f, false);
 			upDown.menuButton = Button("menu", topBar.transform, game, "showPauseMenu", "Menu", null, -2f, 0f);
+			Label(upDown.menuButton.text, TextKey.menu);
 			upDown.tx_time = Text("Clock", topBar.transform, "", 1.5f, 0f);
 			upDown.topBar = topBar;
 
 			// The bar comes in by iPhoneXAdjust.botBarY (1 or more) and puts its buttons at iPhoneXAdjust.botBarButtons (1.1).
 			botBar = Obj("BottomBar", null, 0f, -halfH - 1.6f, false);
 			upDown.undoBtn = Button("undo", botBar.transform, game, "undoButton", "Undo", null, -1.5f, 0f);
+			Label(upDown.undoBtn.text, TextKey.undo);
 			upDown.remainUndoText = Text("UndosRemaining", upDown.undoBtn.transform, "3/3", 0.6f, 0.3f);
 			upDown.undoPlayvideoBtn = Button("undo video", botBar.transform, game, "UndoMovePlayVideo", "Undo (video)", null, -1.5f, 0f);
 			upDown.undoPlayvideoBtn.gameObject.SetActive(false);
 			TWButton hint = Button("hint", botBar.transform, game, "getHints", "Hint", null, 1.5f, 0f);
+			Label(hint.text, TextKey.hint);
 			upDown.botBarUndo = upDown.undoBtn.transform;
 			upDown.UndoPlayVideo = upDown.undoPlayvideoBtn.transform;
 			upDown.botBarHint = hint.transform;
@@ -227,14 +231,17 @@ namespace FlipFlopHost
 			GameObject game = upDown.gameObject;
 			pauseMenu = Obj("PauseMenu", null, 0f, -10.25f, false);
 			Transform t = pauseMenu.transform;
-			Text("PauseTitle", t, "Paused", 0f, 2.6f);
-			Button("resume", t, game, "hidePauseMenu", "Resume", null, 0f, 1.6f);
+			Label(Text("PauseTitle", t, "Paused", 0f, 2.6f), TextKey.pause);
+			Label(Button("resume", t, game, "hidePauseMenu", "Resume", null, 0f, 1.6f).text, TextKey.resume);
 			upDown.pauseMenuNewGame = Button("new game", t, game, "restartModeButton", "New game", null, 0f, 0.8f);
+			Label(upDown.pauseMenuNewGame.text, TextKey.newgame);
 			upDown.pauseMenuPlayVideo = Button("play video", t, game, "RestartPlayvideoButton", "Play video for 3 plays", null, 0f, 0.8f);
+			Label(upDown.pauseMenuPlayVideo.text, TextKey.playvideo);
 			upDown.pauseMenuPlayVideo.gameObject.SetActive(false);
 			upDown.pauseMenuRestartDeal = Button("restart deal", t, game, "restartDeal", "Restart deal", null, 0f, 0f);
+			Label(upDown.pauseMenuRestartDeal.text, TextKey.restartdeal);
 			upDown.pauseMenuPlayInfo = Text("PlaysRemaining", t, "", 0f, -0.6f);
-			Button("quit", t, game, "quit", "Quit", null, 0f, -1.4f);
+			Label(Button("quit", t, game, "quit", "Quit", null, 0f, -1.4f).text, TextKey.quit);
 			upDown.pauseMenu = pauseMenu;
 		}
 
@@ -268,9 +275,12 @@ namespace FlipFlopHost
 			GameObject buttons = Obj("GameCompleteButtons", t, 0f, -2f, false);
 			TWButton quit = Button("quit", buttons.transform, game, "quit", "Quit", null, -1.2f, 0f);
 			upDown.quitButtonText = quit.text;
+			Label(quit.text, TextKey.quit);
 			upDown.quitButtonFace = Text("QuitFace", quit.transform, "K", 0f, 0.4f);
 			upDown.newGame = Button("new game", buttons.transform, game, "restartModeButton", "New game", null, 1.2f, 0f);
+			Label(upDown.newGame.text, TextKey.newgame);
 			upDown.newGamePlayvideo = Button("play video", buttons.transform, game, "RestartPlayvideoButton", "Play video for 3 plays", null, 1.2f, 0f);
+			Label(upDown.newGamePlayvideo.text, TextKey.playvideo);
 			upDown.newGamePlayvideo.gameObject.SetActive(false);
 			upDown.gameEndFreeplayInfo = Text("FreePlaysInfo", buttons.transform, "", 0f, -0.7f);
 			upDown.gameCompleteText.postTextShowableObjects = new[] { buttons };

@@ -15,7 +15,6 @@ namespace FlipFlopHost
 		internal static OptionsMenuManager optionsMenu;
 		internal static AchievementsListManager achievementsList;
 		internal static List<MenuCardObject> menuCards;
-		internal static GameFontData fontData;
 		internal static GameObject menuContent, menuExit, menuChoice;
 		internal static NoodleMoreGamesView moreGamesView;
 		internal static closeMessage updateNotes;
@@ -27,13 +26,6 @@ namespace FlipFlopHost
 
 		static void BuildMenus()
 		{
-			fontData = ScriptableObject.CreateInstance<GameFontData>();
-			fontData.name = "GameFontData";
-			fontData.English = ScriptableObject.CreateInstance<TMP_FontAsset>();
-			fontData.English.name = "English SDF";
-			fontData.ChineseSimplified = ScriptableObject.CreateInstance<TMP_FontAsset>();
-			fontData.ChineseSimplified.name = "ChineseSimplified SDF";
-
 			// Main menu: the content (title card with the choice menu and the options / achievements title cards, the mode cards) starts hidden.
 			mainMenu = Add<MainMenuManager>("MainMenu");
 			menuContent = Obj("MenuContent", mainMenu.transform, 0f, 0f, false);

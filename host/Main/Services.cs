@@ -60,7 +60,8 @@ namespace FlipFlopHost
 			adManager.game = upDown;
 			storeKit.mainMenu = mainMenu;
 			// The title card's way into the purchase menu; the pitch button shows once that menu has closed.
-			Button("unlock full game", mainMenu.titleCard.transform, storeKit.gameObject, "showMenu", "Unlock full game", null, 0f, 0.45f);
+			TWButton unlock = Button("unlock full game", mainMenu.titleCard.transform, storeKit.gameObject, "showMenu", "Unlock full game", null, 0f, 0.45f);
+			Label(unlock.text, TextLocalizatorEnum.TextState.unlockfullgame);
 			localization.gameFontData = fontData;
 		}
 

@@ -38,7 +38,6 @@ public class TextLocalizatorEnum
         restorepurchases,
         moregames,
         novice,
-        expert,
-        congratulations
+        expert
     }
 }
