@@ -54,7 +54,10 @@ namespace FlipFlop.Tests
 		{
 			ReturningPlayer();
 			Launch();
+			Canvas canvas = MainScene.dealsDisplay.GetComponent<Canvas>();
+			Assert.False(canvas.enabled);
 			Run("tap numbered deals");
+			Assert.True(canvas.enabled);
 			string shown = Run("show");
 			Assert.Contains("solved decks: 0/1", shown);
 			Assert.Contains("deck range: Decks #1 - 10", shown);
@@ -66,6 +69,7 @@ namespace FlipFlop.Tests
 			Assert.Equal("1Seeded", MainScene.upDown.modeName);
 			Assert.Equal("10000", Seed());
 			Assert.Equal(52, MainScene.upDown.allCards.Count);
+			Assert.False(canvas.enabled);
 			Run("tap menu");
 			Run("tap quit");
 			Run("wait 3");

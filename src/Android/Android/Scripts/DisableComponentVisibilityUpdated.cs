@@ -24,6 +24,7 @@ public class DisableComponentVisibilityUpdated : MonoBehaviour {
     }
 
     private void VisibilityUpdated(DisplayableItem item) {
+        StartCoroutine(VisibilityUpdatedAsync());
     }
 
     private IEnumerator VisibilityUpdatedAsync() {
