@@ -107,8 +107,8 @@ namespace FlipFlop.Tests
 			Run("wait 1");
 			Assert.False(MainScene.menuChoice.activeSelf);
 
-			// Exit menu: the SDK's exit callback shows it over the menu, "no" takes it away.
-			MainScene.unityHelper.SendMessage("Unity_ExitAppCallBack", "1");
+			// Exit menu: asked of the SDK, its exit callback shows it over the menu, "no" takes it away.
+			UnityHelper.Unity_ExitApp();
 			Run("wait 1");
 			Assert.Contains("exit question: Exit the game?", Show());
 			Run("tap no");

@@ -1,7 +1,8 @@
 // Stand-in for Unity's Android bridge (UnityEngine.AndroidJavaObject / AndroidJavaClass) and the Java side
 // it reaches: the SDK plugin "com.alvara.helper.U3dPlugin" answers on the next frame through
-// UnitySendMessage to the "UnityHelper" object, as the device would; "com.unity3d.player.UnityPlayer"
-// gives a currentActivity that answers moveTaskToBack; every other call is logged.
+// UnitySendMessage to the "UnityHelper" object, as the device would (Android_ExitApp answers "1": show the
+// game's own exit page); "com.unity3d.player.UnityPlayer" gives a currentActivity that answers
+// moveTaskToBack; every other call is logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -84,6 +85,7 @@ public static class AndroidPluginStandIn
 			case "Android_PopAD": UnitySendMessage("UnityHelper", "Unity_PopADCallBack", "2"); break;
 			case "Android_Billing": UnitySendMessage("UnityHelper", "Unity_BillingCallBack", (billingPaid ? "2|" : "1|") + arg); break;
 			case "Android_Restore": UnitySendMessage("UnityHelper", "Unity_RestoreCallBack", "1,"); break;
+			case "Android_ExitApp": UnitySendMessage("UnityHelper", "Unity_ExitAppCallBack", "1"); break;
 			default: Log(PluginClass + "." + method, args); break;
 		}
 	}
