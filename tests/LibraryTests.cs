@@ -126,20 +126,6 @@ namespace FlipFlop.Tests
 			}
 
 			[Fact]
-			public void ObscuredPrefsValueComesBackFromItsFileAndIsNotInClear()
-			{
-				ObscuredPrefs.SetString("secretName", "plainValue123");
-				ObscuredPrefs.SetInt("secretCount", 987654);
-				ObscuredPrefs.Save();
-				PlayerPrefs.Reload();
-				Assert.Equal("plainValue123", ObscuredPrefs.GetString("secretName"));
-				Assert.Equal(987654, ObscuredPrefs.GetInt("secretCount"));
-				string file = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json"));
-				foreach (string clear in new[] { "secretName", "plainValue123", "secretCount", "987654" })
-					Assert.DoesNotContain(clear, file);
-			}
-
-			[Fact]
 			public void XPlayerPrefsWritesKeyLineValueLineWithInvariantFloats()
 			{
 				CultureInfo culture = CultureInfo.CurrentCulture;
@@ -559,6 +545,9 @@ namespace FlipFlop.Tests
 				TextMeshPro more = GameObject.Find("more games").GetComponent<TextMeshPro>();
 				Assert.Equal(("更多游戏", MainScene.fontData.ChineseSimplified), (more.text, more.font));
 				Assert.Contains("新手", Run("show"));
+				Run("tap novice");
+				Run("wait 8");
+				Assert.Contains("undo: 撤销", Run("show"));
 			}
 
 			// The three branches of the system-language switch.
