@@ -225,10 +225,18 @@ namespace FlipFlop.Tests
 			Run("tap hint");
 			Run("wait 0.5");
 			Run("tap hint overlay");
+			Assert.False(Game.allCards[0].autoMoveActive);
 			Run("wait 0.5");
 			Assert.False(Game.gettingHints);
 			Assert.False(MainScene.hintOverlay.activeSelf);
 			Assert.Equal(start, Table());
+			// Cancelled while its sample waits to go back, then asked again: only the new hint runs.
+			Run("tap hint");
+			Run("wait 1");
+			Run("tap hint overlay");
+			Run("tap hint");
+			Run("wait 0.5");
+			Assert.Equal(new[] { 5 }, Game.allCards.Where(c => c.autoMoveActive).Select(c => c.value));
 		}
 
 		[Fact]
@@ -380,7 +388,7 @@ namespace FlipFlop.Tests
 		[InlineData("OneSuit", "t1:~9S,5S t2:6S", 44, "card tableau 1", "Tip: a run of cards moves together only when it is all one suit")]
 		[InlineData("TapOrDrag", "t1:~9S,5S t2:6S", 59, "card tableau 1", "Tip: tap a card to move it to its best spot")]
 		[InlineData("Quit", "t1:5S t2:9S t3:QS t4:2S t5:7S", 0, "tap hint", "No moves left? Deal the reinforcements")]
-		[InlineData("Column", "t1:6S,5H t2:9S", 0, "card tableau 1 0;card tableau 1 0", "Only a run of one suit, each card one apart, moves together")]
+		[InlineData("Column", "t1:6S,5H t2:9S", 0, "card tableau 1 0;card tableau 1 0;card tableau 1 0", "Only a run of one suit, each card one apart, moves together")]
 		public void LaterTips_PopOnTheirEvents(string tip, string table, int moves, string commands, string text)
 		{
 			Prefs(("doneTut_" + tip, false), ("saveFile_2", Save(table, moves)));
@@ -388,9 +396,10 @@ namespace FlipFlop.Tests
 			Run("tap two suit");
 			Run("tap play");
 			Run("wait 1");
-			Assert.DoesNotContain(text, Run("show"));
-			foreach (string command in commands.Split(';'))
+			foreach (string command in commands.Split(';')) {
+				Assert.DoesNotContain(text, Run("show"));
 				Run(command);
+			}
 			Run("wait 1");
 			Assert.Contains(text, Run("show"));
 			Run("tap next");

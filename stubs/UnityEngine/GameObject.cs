@@ -176,6 +176,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { }
+		public void StopCoroutine(Coroutine routine) { routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this)) c.done = true; }
 	}
 

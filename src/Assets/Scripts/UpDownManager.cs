@@ -2123,7 +2123,7 @@ public class UpDownManager: Singleton<UpDownManager> {
         NoodleBackHandler.instance.backEnabled =true;
         gettingHints = false;
         if (cleanup) {
-            if (hintCardIndex > 0 && hintCardIndex < allCards.Count) {
+            if (hintCardIndex >= 0 && hintCardIndex < allCards.Count) {
                 allCards[hintCardIndex].cancelSampleMove();
             }
         }

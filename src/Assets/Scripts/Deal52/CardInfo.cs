@@ -74,6 +74,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
     private float _d, _a;
     private Vector2 _startPos;
     private bool shownConnected;
+    private Coroutine sampleRecover;
     private bool bigNumber;
 
     private void Awake() {
@@ -466,7 +467,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
             }
             if (!moveLock) {
                 if (draggable && faceUp) {
-                    legalDrag = checkDragLegal(); //check card drop legality at mouse down
+                    legalDrag = checkDragLegal(false); //check card drop legality at mouse down
                     if (legalDrag) {
                         screenSpace = Camera.main.WorldToScreenPoint(transform.position);
                         oldMouseScreen =
@@ -483,7 +484,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
                 shownConnected = false;
             }
         }
-        else if (finger == 1 && gameManager.toHand != parentHand && !parentHand.name.Contains("foundation") && 
+        else if (finger == 1 && gameManager.toHand != null && gameManager.toHand != parentHand && !parentHand.name.Contains("foundation") && 
                  checkDragLegal() && gameManager.isLegalMove(this, gameManager.toHand, 
                      gameManager.toHand.name.Contains("foundation"), false, false)) {
             if (gameManager.toHandCard != null) {
@@ -739,7 +740,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
                 attachedCard.updateAttachedSample(1, this);
             }
         }).setOnComplete(() => {
-            StartCoroutine(launchFunctionIn(0.4f, "recoverAttachedSample"));
+            sampleRecover = StartCoroutine(launchFunctionIn(0.4f, "recoverAttachedSample"));
         });
     }
 
@@ -782,7 +783,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
     }
 
     public void cancelSampleMove() {
-        StopCoroutine("recoverAttachedSample");
+        if (sampleRecover != null) StopCoroutine(sampleRecover);
         LeanTween.cancel(gameObject);
         recoverAttachedSample();
     }
