@@ -219,7 +219,7 @@ public class TWButton : InputEventHandler
 
     void trigger()
     {
-        if (!disabled && enabled)
+        if (!disabled && !m_disable && enabled)
         {
             bool doTheThing = true;
             if (requireConfirmation && !confirming)

@@ -18,7 +18,7 @@ public class UnityClickEvent : MonoBehaviour
         StringBuilder sb = new StringBuilder();
         sb.Append(currentEvent);
         sb.Append("|");
-        sb.Append(eventDic);
+        sb.Append(MiniJSON.Json.Serialize(eventDic));
         UnityHelper.Unity_EventStatistics(sb.ToString());
     }
 }

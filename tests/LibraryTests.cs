@@ -515,12 +515,14 @@ namespace FlipFlop.Tests
 						helper.Unity_SetDebugCallBack("true");
 						AlvaraLogger.LogError("loud line");
 						UnityClickEvent.UpLoadTDEvent("WinGame");
+						UnityClickEvent.UpLoadTDEvent("Deal", new Dictionary<string, string> { { "mode", "2" } });
 					} finally {
 						AlvaraLogger.SetDebug(true);
 					}
 					Assert.DoesNotContain(logs.all, l => l.text.Contains("quiet line"));
 					Assert.Contains(logs.all, l => l.text.Contains("loud line"));
 					Assert.Contains(logs.all, l => l.text.Contains("Android_EventStatistics(WinGame|Event)"));
+					Assert.Contains(logs.all, l => l.text.Contains("Android_EventStatistics(Deal|{\"mode\":\"2\"})"));
 				}
 			}
 		}

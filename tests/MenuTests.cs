@@ -102,7 +102,13 @@ namespace FlipFlop.Tests
 			Assert.True(MainScene.menuCards[1].expanded);
 			Assert.Equal("two suit plays: Total plays: 7", Line(Show(), "two suit plays"));
 
-			// Choice menu: a standard game takes the choice buttons away.
+			// Choice menu: a standard game takes the choice buttons away, not while its click is off.
+			TWButton standard = GameObject.Find("standard game").GetComponent<TWButton>();
+			standard.DisableClick();
+			Run("tap standard game");
+			Run("wait 1");
+			Assert.True(MainScene.menuChoice.activeSelf);
+			standard.enable();
 			Run("tap standard game");
 			Run("wait 1");
 			Assert.False(MainScene.menuChoice.activeSelf);
