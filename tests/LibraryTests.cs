@@ -88,6 +88,7 @@ namespace FlipFlop.Tests
 				Assert.Equal(("in", 2), (copy.inner.label, copy.inner.level));
 				Assert.Equal("a1 b5", string.Join(" ", copy.rows.Select(r => r.label + r.level)));
 
+				Assert.Equal("20FF00", ColorX.RGBToHex(new Color(31.6f / 255, 1f, 0f)));
 				Assert.Equal("900150983cd24fb0d6963f7d28e17f72", GameConfig.GetMD5Hash("abc"));
 				GameConfig.SeveCurrentDataTime("lastPlayed");
 				Assert.Equal(GameConfig.AcquireCurrentDataTime(), GameConfig.GetCurrentDataTime("lastPlayed"));

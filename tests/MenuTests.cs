@@ -509,6 +509,13 @@ namespace FlipFlop.Tests
 			Assert.Equal(outY, view.transform.localPosition.y, 2);
 			Assert.False(view.fadeBG.gameObject.activeSelf);
 			Assert.Contains("options,", Show().Split('\n').Last());
+
+			// A web asset that fails to load leaves the copy already there.
+			File.WriteAllText(Path.Combine(data, "index.html"), "kept");
+			typeof(Application).GetProperty("streamingAssetsPath").SetValue(null, Path.Combine(data, "missing"));
+			new GameObject("MoreGames").AddComponent<NoodleMoreGamesView>();
+			Run("wait 1");
+			Assert.Equal("kept", File.ReadAllText(Path.Combine(data, "index.html")));
 		}
 	}
 }

@@ -73,6 +73,9 @@ public static class ExtensionMethods
 
 		var indexOfTarget = text.IndexOf(v);
 		Debug.Log("!!!" + indexOfTarget);
+		if(indexOfTarget < 0) {
+			return string.Empty;
+		}
 		indexOfTarget += v.Length;
 		int count = text.Substring(indexOfTarget).IndexOf("\"");
 		return text.Substring(indexOfTarget, count);
@@ -117,13 +120,13 @@ public static class ColorX
 		float g = color.g * 255;
 		float b = color.b * 255;
 		
-		string rs = GetHex(Mathf.FloorToInt(r / 16));
+		string rs = GetHex(Mathf.RoundToInt(r) / 16);
 		string rhs = GetHex(Mathf.RoundToInt(r) % 16);
 
-		string gs = GetHex(Mathf.FloorToInt(g / 16));
+		string gs = GetHex(Mathf.RoundToInt(g) / 16);
 		string ghs = GetHex(Mathf.RoundToInt(g) % 16);
 
-		string bs = GetHex(Mathf.FloorToInt(b / 16));
+		string bs = GetHex(Mathf.RoundToInt(b) / 16);
 		string bhs = GetHex(Mathf.RoundToInt(b) % 16);
 
 		return rs + rhs + gs + ghs + bs + bhs;

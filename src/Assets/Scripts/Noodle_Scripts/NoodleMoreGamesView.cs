@@ -54,6 +54,10 @@ public class NoodleMoreGamesView : MonoBehaviour
         for (int i = 0; i < urls.Length; i++)
         {
             string src = Path.Combine(Application.streamingAssetsPath, urls[i]);
+            if (!src.Contains("://"))
+            {
+                src = "file://" + src;
+            }
             string dst = Path.Combine(Application.persistentDataPath, urls[i]);
             Debug.Log("url saving: " + dst);
             byte[] result = null;
@@ -62,7 +66,11 @@ public class NoodleMoreGamesView : MonoBehaviour
             yield return www;
             Debug.Log("url saving2: " + dst);
             result = www.bytes;
-            File.WriteAllBytes(dst, result);
+            if (string.IsNullOrEmpty(www.error))
+            {
+                File.WriteAllBytes(dst, result);
+            }
+            www.Dispose();
         }
     }
 
