@@ -609,7 +609,7 @@ namespace FlipFlop.Tests
 				var english = ScriptableObject.CreateInstance<TMP_FontAsset>();
 				TextMeshPro label = new GameObject("Label").AddComponent<TextMeshPro>();
 				label.font = english;
-				Application.systemLanguage = language;
+				texts.LanguageOnChanged(language);
 				texts.SetTextSize(label);
 				Assert.Same(chinese ? texts.gameFontData.ChineseSimplified : english, label.font);
 			}

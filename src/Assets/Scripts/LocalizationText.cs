@@ -94,13 +94,13 @@ public class LocalizationText : MonoBehaviour {
 		AddContent(root);
 	}
 	public void SetTextSize(TextMeshPro textComponent){
-		SystemLanguage language = Application.systemLanguage;
+		SystemLanguage language = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), languageName);
 		if(language == SystemLanguage.Chinese || language == SystemLanguage.ChineseSimplified || language == SystemLanguage.ChineseTraditional){
 			textComponent.font = gameFontData.GetFont();
 		}
 	}
 	public void SetTextSize(TextMeshProUGUI textComponent){
-		SystemLanguage language = Application.systemLanguage;
+		SystemLanguage language = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), languageName);
 		if(language == SystemLanguage.Chinese || language == SystemLanguage.ChineseSimplified || language == SystemLanguage.ChineseTraditional){
 			textComponent.font = gameFontData.GetFont();
 		}

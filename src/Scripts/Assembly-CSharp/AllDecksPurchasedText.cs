@@ -27,6 +27,8 @@ public class AllDecksPurchasedText : MonoBehaviour
 	{
 		if (NumberedDecksManager.Instance)
 			NumberedDecksManager.Instance.unlockedDecks.countChanged -= DecksUnlockedChanged;
+		if (StoreKitManager.Instance)
+			StoreKitManager.Instance.onInit -= UpdateText;
 	}
 	
 	private void DecksUnlockedChanged(int obj)

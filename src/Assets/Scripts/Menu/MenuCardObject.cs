@@ -65,6 +65,12 @@ public class MenuCardObject : MonoBehaviour
         UnityHelper.OnAdsFailed += RewardFailed;
     }
 
+    void OnDestroy()
+    {
+        UnityHelper.OnAdsSucceed -= RewardSucceed;
+        UnityHelper.OnAdsFailed -= RewardFailed;
+    }
+
     void Update()
     {
         if (playVideoButton == null)

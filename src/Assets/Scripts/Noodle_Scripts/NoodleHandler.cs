@@ -81,8 +81,9 @@ public class NoodleBackHandler : MonoBehaviour
             {
                 if (backStack.Count == 0)
                 {
-                    AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-                    activity.Call<bool>("moveTaskToBack", true);
+                    using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                    using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
+                        activity.Call<bool>("moveTaskToBack", true);
                 }
                 else
                     BackPressed();
