@@ -47,7 +47,7 @@ public class TweetAScreenshot2 : MonoBehaviour
 
     private string getEndingForNumber(int number)
     {
-        if (number == 11 || number == 12 || number == 13)
+        if (number % 100 == 11 || number % 100 == 12 || number % 100 == 13)
             return "th";
         int lastChar = number >= 10 ? (number - (Mathf.FloorToInt(number / 10.0f) * 10)) : number;
         if (lastChar == 1)     // 1st

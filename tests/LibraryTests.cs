@@ -184,11 +184,12 @@ namespace FlipFlop.Tests
 			[Fact]
 			public void JSONFieldsPicksFieldsByUrlAndSkipsWhatItCannotFill()
 			{
-				Assert.Equal("cloudOnly", string.Join(",", JSONFields.ToJSON(new Record(), "cloud").Keys));
+				Assert.Equal("score,name,time,won,moves,inner,rows", string.Join(",", JSONFields.ToJSON(new Record(), "web").Keys));
 				Assert.Equal("score,name,time,won,moves,inner,rows,cloudOnly", string.Join(",", JSONFields.ToJSON(new Record(), "").Keys));
+				Assert.Contains("\"name\":null,", JSONFields.ToJSONString(new Record { name = null, inner = null }, ""));
 				var record = new Record { name = "kept" };
 				Assert.False(JSONFields.FromJSONString(record, "not json"));
-				Assert.True(JSONFields.FromJSONString(record, "{\"moves\":[1,2,3,4],\"score\":\"12\",\"notJson\":5}"));
+				Assert.True(JSONFields.FromJSONString(record, "{\"moves\":[1,2,3,4],\"score\":\"12\",\"notJson\":5,\"name\":null,\"inner\":null}"));
 				Assert.Equal(new[] { 0, 0, 0 }, record.moves);
 				Assert.Equal((12, "kept", 0), (record.score, record.name, record.notJson));
 			}
@@ -274,19 +275,21 @@ namespace FlipFlop.Tests
 				}
 			}
 
-			// Issue 7 point 3: newer server files replace the local ones and the server's version file is kept.
+			// Issue 7 point 3: newer server files replace the local ones and the server's version file is kept;
+			// a file or version file that fails to come keeps what is there.
 			[Fact]
 			public void HotUpdateResCopiesNewerServerFilesAndTheServerVersionFile()
 			{
 				string local = Path.Combine(Application.persistentDataPath, "Data");
 				string server = Path.Combine(data, "server");
 				void Write(string path, string text) { Directory.CreateDirectory(Path.GetDirectoryName(path)); File.WriteAllText(path, text); }
-				Write(Path.Combine(local, "Res", "version"), "a.txt,1\nb.txt,1\n");
+				Write(Path.Combine(local, "Res", "version"), "a.txt,1\nb.txt,1\nm.txt,1\n");
 				Write(Path.Combine(local, "Cfg", "version"), "c.txt,1\n");
 				Write(Path.Combine(local, "a.txt"), "old a");
 				Write(Path.Combine(local, "b.txt"), "old b");
 				Write(Path.Combine(local, "c.txt"), "old c");
-				Write(Path.Combine(server, "res", "version"), "a.txt,2\nb.txt,1\nn.txt,1\n");
+				Write(Path.Combine(local, "m.txt"), "old m");
+				Write(Path.Combine(server, "res", "version"), "a.txt,2\nb.txt,1\nn.txt,1\nm.txt,2\n");
 				Write(Path.Combine(server, "res", "a.txt"), "new a");
 				Write(Path.Combine(server, "res", "b.txt"), "server b");
 				Write(Path.Combine(server, "res", "n.txt"), "new n");
@@ -300,8 +303,13 @@ namespace FlipFlop.Tests
 				EngineHost.Run(1f);
 
 				string Read(params string[] parts) => File.ReadAllText(Path.Combine(local, Path.Combine(parts)));
-				Assert.Equal("new a|old b|new n|new c", string.Join("|", Read("a.txt"), Read("b.txt"), Read("n.txt"), Read("c.txt")));
+				Assert.Equal("new a|old b|new n|new c|old m", string.Join("|", Read("a.txt"), Read("b.txt"), Read("n.txt"), Read("c.txt"), Read("m.txt")));
 				Assert.Equal("a.txt,2\nb.txt,1\nn.txt,1\n", Read("Res", "version"));
+				Assert.Equal("c.txt,3\n", Read("Cfg", "version"));
+
+				File.Delete(Path.Combine(server, "cfg", "version"));
+				hot.Init();
+				EngineHost.Run(1f);
 				Assert.Equal("c.txt,3\n", Read("Cfg", "version"));
 			}
 		}
@@ -440,9 +448,9 @@ namespace FlipFlop.Tests
 				UnityHelper helper = Helper();
 				UnityHelper.AdVdioSwitch = false;
 				AndroidPluginStandIn.calls.Clear();
-				EngineHost.Run(16f);
+				EngineHost.Run(9.5f);
 				Assert.DoesNotContain("Android_GetVideoAD", AndroidPluginStandIn.calls);
-				EngineHost.Run(1.5f);
+				EngineHost.Run(1f);
 				Assert.Equal(1, AndroidPluginStandIn.calls.Count(c => c == "Android_GetVideoAD"));
 				Assert.True(UnityHelper.AdVdioSwitch);
 				helper.Unity_GetVideoADCallBack("0");

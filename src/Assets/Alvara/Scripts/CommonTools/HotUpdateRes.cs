@@ -43,22 +43,30 @@ public class HotUpdateRes : MonoBehaviour
 
 	private void HotUpdataResCfg()
 	{
-        StartCoroutine(DownLoad(path + "Res/"+VERSION_FILE, delegate(WWW localVersionRes)
+        StartCoroutine(DownLoad("file://" + path + "Res/"+VERSION_FILE, delegate(WWW localVersionRes)
         {
             ParseVersionFile(localVersionRes.text, LocalResVersion);
             StartCoroutine(DownLoad(serverpathRes + VERSION_FILE, delegate(WWW serverVersionRes)
             {
+                if (!string.IsNullOrEmpty(serverVersionRes.error))
+                {
+                    return;
+                }
                 ParseVersionFile(serverVersionRes.text, ServerResVersion);
                 ContrastVersion(ServerResVersion, LocalResVersion, NewResFiles);
                 DownLoadRes();
             }));
         }));
 
-        StartCoroutine(DownLoad(path + "Cfg/" + VERSION_FILE, delegate(WWW localVersionCfg)
+        StartCoroutine(DownLoad("file://" + path + "Cfg/" + VERSION_FILE, delegate(WWW localVersionCfg)
         {
             ParseVersionFile(localVersionCfg.text, LocalCfgVersion);
             StartCoroutine(DownLoad(sreverPathCfg + VERSION_FILE, delegate(WWW serverVersionCfg) 
             {
+                 if (!string.IsNullOrEmpty(serverVersionCfg.error))
+                 {
+                     return;
+                 }
                  ParseVersionFile(serverVersionCfg.text, ServerCfgVersion);
                  ContrastVersion(ServerCfgVersion, LocalCfgVersion, NewCfgFiles);
                  DownLoadCfg();
@@ -78,7 +86,14 @@ public class HotUpdateRes : MonoBehaviour
         NewResFiles.RemoveAt(0);
         StartCoroutine(DownLoad(serverpathRes + file, delegate(WWW w) 
         {
-            ReplaceLocalResCfg(path + file, w.bytes);
+            if (string.IsNullOrEmpty(w.error))
+            {
+                ReplaceLocalResCfg(path + file, w.bytes);
+            }
+            else
+            {
+                ServerResVersion.Remove(file);
+            }
             DownLoadRes();
         }));
     }
@@ -95,7 +110,14 @@ public class HotUpdateRes : MonoBehaviour
         NewCfgFiles.RemoveAt(0);
         StartCoroutine(DownLoad(sreverPathCfg + file, delegate(WWW w)
         {
-            ReplaceLocalResCfg(path + file, w.bytes);
+            if (string.IsNullOrEmpty(w.error))
+            {
+                ReplaceLocalResCfg(path + file, w.bytes);
+            }
+            else
+            {
+                ServerCfgVersion.Remove(file);
+            }
             DownLoadCfg();
         }));
     }

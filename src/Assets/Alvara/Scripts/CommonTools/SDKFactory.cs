@@ -22,10 +22,12 @@ public class SDKFactory
         {
             try
             {
-                AndroidJavaClass jc = new AndroidJavaClass("com.alvara.helper.U3dPlugin");
-                if (jc != null)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.alvara.helper.U3dPlugin"))
                 {
-                    jc.CallStatic(funcName, obj);
+                    if (jc != null)
+                    {
+                        jc.CallStatic(funcName, obj);
+                    }
                 }
             }
             catch (Exception e)
@@ -37,9 +39,11 @@ public class SDKFactory
         {
             try
             {
-                AndroidJavaClass jc = new AndroidJavaClass("com.alvara.helper.U3dPlugin");
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                jo.Call(funcName, obj);
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.alvara.helper.U3dPlugin"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call(funcName, obj);
+                }
             }
             catch (Exception e)
             {
