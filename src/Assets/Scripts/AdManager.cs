@@ -48,7 +48,7 @@ public class AdManager : MonoBehaviour
             UnityHelper.Unity_PopAD();
             rewardsCard.getStamp();
             showingAd = false;
-            PridaLia.Singleton<UpDownManager>.Instance.timer = 0;
+            UpDownManager.Instance.timer = 0;
         }
     }
 

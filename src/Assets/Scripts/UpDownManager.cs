@@ -355,8 +355,8 @@ public class UpDownManager: Singleton<UpDownManager> {
             return "N/A";
         }
 		string timeString;
-        int minutes = Mathf.FloorToInt((float)t / 60); 
-        int seconds = Mathf.FloorToInt((float)t - minutes * 60);
+        int minutes = Mathf.FloorToInt(t / 60); 
+        int seconds = Mathf.FloorToInt(t - minutes * 60);
 		if (minutes < 10) {
 			timeString = "0";
 		} else {
@@ -1709,7 +1709,7 @@ public class UpDownManager: Singleton<UpDownManager> {
 		gameCompleteText.r();
 		gameCompleteText.r();
 
-		int score = (int)(60 * 60 * 2 - Mathf.FloorToInt(time) - numMoves * 2 - numUndos * 10);
+		int score = 60 * 60 * 2 - Mathf.FloorToInt(time) - numMoves * 2 - numUndos * 10;
         int oldScore = ObscuredPrefs.GetInt("bestScore_" + saveCode, 0);
         if (score > oldScore) {
             ObscuredPrefs.SetInt("bestScore_" + saveCode, score);

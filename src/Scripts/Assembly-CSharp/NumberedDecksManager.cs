@@ -13,17 +13,17 @@ public class NumberedDecksManager : PridaLia.Singleton<NumberedDecksManager>
 	public static List<SuitInfo> suits = new List<SuitInfo>()
 	{
 		new SuitInfo("1exSeeded", "LEADERBOARD_ID_1EX_SEEDED",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start1SuitExtendedSeeded(seed)),
+			seed => UpDownManager.Instance.start1SuitExtendedSeeded(seed)),
 		new SuitInfo("1Seeded", "NumberedDecks_0",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start1SuitSeeded(seed)),
+			seed => UpDownManager.Instance.start1SuitSeeded(seed)),
 		new SuitInfo("2Seeded", "LEADERBOARD_ID_2_SEEDED",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start2SuitSeeded(seed)),
+			seed => UpDownManager.Instance.start2SuitSeeded(seed)),
 		new SuitInfo("3Seeded", "LEADERBOARD_ID_3_SEEDED",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start3SuitSeeded(seed)),
+			seed => UpDownManager.Instance.start3SuitSeeded(seed)),
 		new SuitInfo("4Seeded", "LEADERBOARD_ID_4_SEEDED",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start4SuitSeeded(seed)),
+			seed => UpDownManager.Instance.start4SuitSeeded(seed)),
 		new SuitInfo("5Seeded", "LEADERBOARD_ID_5_SEEDED",
-			seed => PridaLia.Singleton<UpDownManager>.Instance.start5SuitSeeded(seed)),
+			seed => UpDownManager.Instance.start5SuitSeeded(seed)),
 	};
 
 	public Dictionary<string, NumberedDeckDetails> availableDecks = new Dictionary<string, NumberedDeckDetails>();

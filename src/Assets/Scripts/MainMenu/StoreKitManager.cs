@@ -123,7 +123,7 @@ public class StoreKitManager : Singleton<StoreKitManager>, IStoreListener {
         } else if (productId.StartsWith("com.zalmevel.flipflopsolitaire.200decksunlocked")) {
             string stillIntPortion = productId.Substring("com.zalmevel.flipflopsolitaire.200decksunlocked".Length);
             if (int.TryParse(stillIntPortion, out int deckId)) {
-                PridaLia.Singleton<NumberedDecksManager>.Instance.unlockedDecks.Unlock(deckId);
+                NumberedDecksManager.Instance.unlockedDecks.Unlock(deckId);
             } else {
                 Debug.LogError("com.zalmevel.flipflopsolitaire.200decksunlocked does not end with an integer for parsing.");
             }

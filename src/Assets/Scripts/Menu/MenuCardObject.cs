@@ -444,7 +444,7 @@ public class MenuCardObject : MonoBehaviour
     {
         gameManager.adManager.showingAd = false;
 
-        PridaLia.Singleton<UpDownManager>.Instance.timer = 0.0f;
+        UpDownManager.Instance.timer = 0.0f;
         if (saveCode == 2 && str == "2")
         {
             StartInGame();
