@@ -27,10 +27,10 @@ public class UnlockedDecks
 
     public UnlockedDecks()
     {
-        unlocks = new bool[5];
+        unlocks = new bool[NumberedDecksManager.MaxDecksUnlockedPurchases];
         var unlocksAsBytes = ObscuredPrefs.GetByteArray("com.zalmevel.flipflopsolitaire.200decksunlocked");
         int count = 0;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < NumberedDecksManager.MaxDecksUnlockedPurchases; i++)
         {
             unlocks[i] = i < unlocksAsBytes.Length ? System.Convert.ToBoolean(unlocksAsBytes[i]) : false;
             if(unlocks[i])

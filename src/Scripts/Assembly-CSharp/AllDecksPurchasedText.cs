@@ -31,7 +31,7 @@ public class AllDecksPurchasedText : MonoBehaviour
 			StoreKitManager.Instance.onInit -= UpdateText;
 	}
 	
-	private void DecksUnlockedChanged(int obj)
+	private void DecksUnlockedChanged(int decksUnlocked)
 	{
 		UpdateText();
 	}

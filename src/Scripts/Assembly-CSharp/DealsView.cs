@@ -140,7 +140,7 @@ public class DealsView : TweenDisplayableItem
 		startingGame = false;
 	}
 
-	private void UnlockedGamesChanged(int arg1, int arg2)
+	private void UnlockedGamesChanged(int prevUnlockedCount, int unlockedCount)
 	{
 		UpdatedCompleteDecksText();
 	}

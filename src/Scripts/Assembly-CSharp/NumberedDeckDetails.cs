@@ -25,7 +25,7 @@ public class NumberedDeckDetails
 	}
 
 	public int rowCount {
-		get { return Mathf.CeilToInt((float)gameStates.Length / 5.0f); }
+		get { return Mathf.CeilToInt(gameStates.Length / 5.0f); }
 	}
 
 	public Action<int> numSolvedChanged { get; set; }

@@ -111,12 +111,12 @@ public class NumberedDecksManager : PridaLia.Singleton<NumberedDecksManager>
 		if (unlockedGames == newValue)
 			return;
 
-		var unlockedChanged = unlockedGames;
+		var prevUnlockedGames = unlockedGames;
 
 		unlockedGames = newValue;
 
 		if (unlockedGamesChanged != null)
-			unlockedGamesChanged(unlockedChanged, unlockedGames);
+			unlockedGamesChanged(prevUnlockedGames, unlockedGames);
 	}
 
 	#endregion

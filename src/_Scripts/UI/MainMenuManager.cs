@@ -117,25 +117,25 @@ public class MainMenuManager : Singleton<MainMenuManager>
         bool is4_3Device = Mathf.Approximately((float)Screen.width / Screen.height, 0.75f) || SystemInfo.deviceModel.Contains("iPad");
         if (!is18_9Device && !is4_3Device)
             cardStarty -= 0.85f;
-        float idx = 0f;
+        float cardDelay = 0f;
         for (int x = menucards.Length - 1; x >= 0; --x)
         {
             LeanTween.moveLocalY(menucards[x].gameObject, (menucards[x].expanded ? menucards[x].expandedY : menucards[x].normalY) - 18f, 0.3f).setOnStart(() =>
             {
-            }).setDelay(idx).setEase(LeanTweenType.easeInExpo);
-            idx += .01f;
+            }).setDelay(cardDelay).setEase(LeanTweenType.easeInExpo);
+            cardDelay += .01f;
         }
 
         storekitManager.hideTab();
         titleCardOptions.SetActive(false);
         titleCardAchievements.SetActive(false);
-        LeanTween.moveLocalY(titleCard, cardStarty - 1, 0.5f).setDelay(idx + .3f).setEase(LeanTweenType.easeOutExpo).setOnComplete(() =>
+        LeanTween.moveLocalY(titleCard, cardStarty - 1, 0.5f).setDelay(cardDelay + .3f).setEase(LeanTweenType.easeOutExpo).setOnComplete(() =>
         {
             NoodleBackHandler.instance.backEnabled = true;
         }
         );
         modeButtons.SetActive(true);
-        hideMoreGames(idx);
+        hideMoreGames(cardDelay);
     }
     public void showSeededMenu(float delay = 0f)
     {
@@ -210,8 +210,7 @@ public class MainMenuManager : Singleton<MainMenuManager>
             x.transform.localScale = new Vector3(8f, 8f, 8f);
         }
 
-        float cardest = 0f;
-        float cardStarty = 1.219623f + iPhoneXAdjust.menuTitleCardLayoutAdjust - cardest;
+        float cardStarty = 1.219623f + iPhoneXAdjust.menuTitleCardLayoutAdjust;
 
         bool is18_9Device = Screen.width == 1125 && Screen.height == 2436;
         bool is4_3Device = Mathf.Approximately((float)Screen.width / Screen.height, 0.75f) || SystemInfo.deviceModel.Contains("iPad");
@@ -267,13 +266,13 @@ public class MainMenuManager : Singleton<MainMenuManager>
     {
         visible = false;
         StopAllCoroutines();
-        float idx = delay;
+        float cardDelay = delay;
         for (int x = menucards.Length - 1; x >= 0; --x)
         {
             LeanTween.moveLocalY(menucards[x].gameObject, (menucards[x].expanded ? menucards[x].expandedY : menucards[x].normalY) - 18f, 0.3f).setOnStart(() =>
             {
-            }).setDelay(idx).setEase(LeanTweenType.easeInExpo);
-            idx += .01f;
+            }).setDelay(cardDelay).setEase(LeanTweenType.easeInExpo);
+            cardDelay += .01f;
         }
         LeanTween.moveLocalY(titleCard, -16.780376f, 0.3f).setOnStart(() =>
        {
@@ -281,8 +280,8 @@ public class MainMenuManager : Singleton<MainMenuManager>
        }).setOnComplete(() =>
        {
            mainMenuContent.SetActive(false);
-       }).setDelay(idx).setEase(LeanTweenType.easeInExpo);
-        hideMoreGames(idx);
+       }).setDelay(cardDelay).setEase(LeanTweenType.easeInExpo);
+        hideMoreGames(cardDelay);
     }
 
     void hideMoreGames(float delay)

@@ -86,7 +86,7 @@ public class OptionsMenuManager : MonoBehaviour {
         NoodleBackHandler.instance.backEnabled = true;
     }
 
-    public void ProcessPurchase(string str) {
+    public void ProcessPurchase(string productId) {
         foreach (TWButton b in disableForFree) {
             b.enable();
         }

@@ -12,7 +12,7 @@ public class NumberedDeckStateInfo {
 		this.midGame = midGame;
 		this.solved = solved;
 		
-		EventPrefs.AddListener(GetEventPrefsId(), new UnityEngine.Events.UnityAction<string>(GameSaved), false);
+		EventPrefs.AddListener(GetEventPrefsId(), GameSaved, false);
 	}
 
 	public NumberedDeckDetails deckDetails { get; private set; }
@@ -85,7 +85,7 @@ public class NumberedDeckStateInfo {
 	public Action<NumberedDeckStateInfo> stateChanged { get; set; }
 	
 	~NumberedDeckStateInfo() {
-		EventPrefs.RemoveListener(GetEventPrefsId(), new UnityEngine.Events.UnityAction<string>(GameSaved));
+		EventPrefs.RemoveListener(GetEventPrefsId(), GameSaved);
 	}
 	
 	private void GameSaved(string id) {

@@ -63,7 +63,7 @@ public class NumberedDecksScrollView : Singleton<NumberedDecksScrollView> {
 		int topRow = Mathf.RoundToInt(content.transform.localPosition.y/(layoutGroup.cellSize.y + layoutGroup.spacing.y));
 		topRow = Mathf.Max(topRow, 0);
 
-		deckRangeText.text = string.Format(LocalizationText.Instance.GetText("Decks") + " #{0} - {1}", (5*topRow)+1, Mathf.Min(5*(2+topRow), 1021));
+		deckRangeText.text = string.Format(LocalizationText.Instance.GetText("Decks") + " #{0} - {1}", (5*topRow)+1, Mathf.Min(5*(2+topRow), NumberedDecksManager.MaxGames));
 		LocalizationText.Instance.SetTextSize((TMPro.TextMeshProUGUI)deckRangeText);
 	}
 
