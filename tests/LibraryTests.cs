@@ -298,7 +298,7 @@ namespace FlipFlop.Tests
 
 				HotUpdateRes hot = new GameObject("HotUpdate").AddComponent<HotUpdateRes>();
 				typeof(HotUpdateRes).GetField("serverpathRes", Any).SetValue(hot, Path.Combine(server, "res") + "/");
-				typeof(HotUpdateRes).GetField("sreverPathCfg", Any).SetValue(hot, Path.Combine(server, "cfg") + "/");
+				typeof(HotUpdateRes).GetField("serverPathCfg", Any).SetValue(hot, Path.Combine(server, "cfg") + "/");
 				hot.Init();
 				EngineHost.Run(1f);
 

@@ -267,12 +267,12 @@ public class AchievementHandler : MonoBehaviour
 
 	public void updateNumComplete()
 	{
-		int num = getNumComplete();
-		if(num == achievements.Length)
+		int numComplete = getNumComplete();
+		if(numComplete == achievements.Length)
 		{
-			numCompleteText.text = "<#FCCD32>"+num+"/"+achievements.Length;
+			numCompleteText.text = "<#FCCD32>"+numComplete+"/"+achievements.Length;
 		} else {
-			numCompleteText.text = num+"/"+achievements.Length;
+			numCompleteText.text = numComplete+"/"+achievements.Length;
 		}
 	}
 

@@ -11,7 +11,7 @@ public class HotUpdateRes : MonoBehaviour
     private string path=string.Empty;
 
     private string serverpathRes = string.Empty;
-    private string sreverPathCfg = string.Empty;
+    private string serverPathCfg = string.Empty;
 
     private Dictionary<string, string> LocalResVersion;
     private Dictionary<string, string> ServerResVersion;
@@ -61,7 +61,7 @@ public class HotUpdateRes : MonoBehaviour
         StartCoroutine(DownLoad("file://" + path + "Cfg/" + VERSION_FILE, delegate(WWW localVersionCfg)
         {
             ParseVersionFile(localVersionCfg.text, LocalCfgVersion);
-            StartCoroutine(DownLoad(sreverPathCfg + VERSION_FILE, delegate(WWW serverVersionCfg) 
+            StartCoroutine(DownLoad(serverPathCfg + VERSION_FILE, delegate(WWW serverVersionCfg) 
             {
                  if (!string.IsNullOrEmpty(serverVersionCfg.error))
                  {
@@ -108,7 +108,7 @@ public class HotUpdateRes : MonoBehaviour
         }
         string file = NewCfgFiles[0];
         NewCfgFiles.RemoveAt(0);
-        StartCoroutine(DownLoad(sreverPathCfg + file, delegate(WWW w)
+        StartCoroutine(DownLoad(serverPathCfg + file, delegate(WWW w)
         {
             if (string.IsNullOrEmpty(w.error))
             {
@@ -122,9 +122,9 @@ public class HotUpdateRes : MonoBehaviour
         }));
     }
     //替换本地文件
-    private void ReplaceLocalResCfg(string localResCfgVersion,byte[] data)
+    private void ReplaceLocalResCfg(string localFilePath,byte[] data)
     {
-        FileStream fs = new FileStream(localResCfgVersion, FileMode.Create);
+        FileStream fs = new FileStream(localFilePath, FileMode.Create);
         fs.Write(data, 0, data.Length);
         fs.Flush();
         fs.Close();
@@ -165,9 +165,9 @@ public class HotUpdateRes : MonoBehaviour
             }
             else
             {
-                string loacalValue;
-                localResCfg.TryGetValue(key, out loacalValue);
-				if (!value.Equals(loacalValue))
+                string localValue;
+                localResCfg.TryGetValue(key, out localValue);
+				if (!value.Equals(localValue))
                 {
                     newFile.Add(key);
                 }
@@ -176,14 +176,14 @@ public class HotUpdateRes : MonoBehaviour
     }
 
     //解析版本
-    private void ParseVersionFile(string version,Dictionary<string,string> dict)
+    private void ParseVersionFile(string content,Dictionary<string,string> dict)
     {
-        if (version == null || version.Length == 0)
+        if (content == null || content.Length == 0)
         {
             AlvaraLogger.LogError("当前获取的路径为null");
             return;
         }
-        string[] items = version.Split('\n');
+        string[] items = content.Split('\n');
         foreach (var item in items)
         {
             string[] kvArray = item.Split(',');
@@ -195,9 +195,9 @@ public class HotUpdateRes : MonoBehaviour
     }
 
 	//下载文件
-	private IEnumerator DownLoad(string path,HandleFinishDownload finishFun)
+	private IEnumerator DownLoad(string url,HandleFinishDownload finishFun)
 	{
-		WWW www = new WWW(path);
+		WWW www = new WWW(url);
 		yield return www;
 		if (finishFun != null)
 		{

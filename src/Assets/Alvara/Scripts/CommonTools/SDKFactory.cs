@@ -358,9 +358,8 @@ public class SDKFactory
 
     private void EventStatistics(string strCmd)
     {
-        string strTemp = strCmd;
-        AlvaraLogger.LogError("Unity Call Android EventStatistics:" + strTemp);
-        AndroidPlugin("Android_EventStatistics", new string[] { strTemp });
+        AlvaraLogger.LogError("Unity Call Android EventStatistics:" + strCmd);
+        AndroidPlugin("Android_EventStatistics", new string[] { strCmd });
     }
 
     private void ExitApp()

@@ -91,13 +91,13 @@ namespace MiniJSON
 			}
 			else
 			{
-				if (!Enum.IsDefined(typeof(T), (object)(obj as string)))
+				if (!Enum.IsDefined(typeof(T), obj as string))
 				{
 					result = false;
 				}
 				else
 				{
-					value = (T)((object)Enum.Parse(typeof(T), obj as string));
+					value = (T)Enum.Parse(typeof(T), obj as string);
 					result = true;
 				}
 			}
