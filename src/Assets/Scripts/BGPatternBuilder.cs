@@ -83,12 +83,12 @@ public class BGPatternBuilder : MonoBehaviour {
 	public void setPattern(int n)
     {
         curPattern = n;
-        string a = n + string.Empty;
+        string patternName = n + string.Empty;
         if (n < 10)
         {
-            a = "0" + a;
+            patternName = "0" + patternName;
         }
-        initPattern(a);
+        initPattern(patternName);
 	}
 
 	void initPattern(string pattern)
@@ -117,14 +117,14 @@ public class BGPatternBuilder : MonoBehaviour {
         {
             for (int y = 0; y < numY; y++)
             {
-				Vector3 yourAnchor = Anchor_UL.position;
-				yourAnchor.y = this.transform.position.y;
-				yourAnchor.x += x * xSize;
-				yourAnchor.y -= y * ySize;
-                yourAnchor.z = 0;
+				Vector3 spritePos = Anchor_UL.position;
+				spritePos.y = this.transform.position.y;
+				spritePos.x += x * xSize;
+				spritePos.y -= y * ySize;
+                spritePos.z = 0;
 
                 //create the sprite
-				GameObject s = Instantiate(Resources.Load("PatternSprite"), yourAnchor, Quaternion.identity) as GameObject;
+				GameObject s = Instantiate(Resources.Load("PatternSprite"), spritePos, Quaternion.identity) as GameObject;
 
 				s.GetComponent<tk2dSprite>().SetSprite(id);
 

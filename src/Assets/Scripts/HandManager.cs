@@ -121,8 +121,7 @@ public class HandManager : MonoBehaviour, TouchableObjectHandler {
 	public float getDynamicSpacing() {
 		float count = cards.Count;
 		//this is a super rough formula that has been eyeballed... could be improved.
-		float k = count.RemapClamped(2,10,-1.2f,-1.05f);
-		return k;
+		return count.RemapClamped(2,10,-1.2f,-1.05f);
 	}
 
 	public void pulseMaxIndicator(int numCards) {
@@ -149,8 +148,6 @@ public class HandManager : MonoBehaviour, TouchableObjectHandler {
 	public void updateCardPositions() {
 		//cards exist and this hand needs updating
 		//first determine full width of require space to position cards in it...
-		Vector3 transformOff = new Vector3();
-		transformOff.Set(0, 0, (cards.Count / 2 * cardTilt)*-1);
 		Vector3 newPos;
 
 		float length = 0;

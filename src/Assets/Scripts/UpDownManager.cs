@@ -687,9 +687,9 @@ public class UpDownManager: Singleton<UpDownManager> {
         }
     }
 	
-	public void RewardVideoSucceed(string str)
+	public void RewardVideoSucceed(string rewardType)
 	{
-		if (str == "undo") 
+		if (rewardType == "undo") 
 		{
 			remainUndos = 4;
 			Debug.Log("RewardVideoSucceed remainUndos" + remainUndos);
@@ -702,31 +702,31 @@ public class UpDownManager: Singleton<UpDownManager> {
 			UnityClickEvent.UpLoadTDEvent("TotalPlay","Event");
 			adManager.showingAd = false;
 			timer = 0;
-			if (saveCode == 2 && str == "numSuits_2")
+			if (saveCode == 2 && rewardType == "numSuits_2")
 			{
 				ObscuredPrefs.SetInt("twoSuitCoins", 3);
 				restartModeButton();
 				Debug.Log("numsuits===2");
 			}
-			else if (saveCode == 3 && str == "numSuits_3")
+			else if (saveCode == 3 && rewardType == "numSuits_3")
 			{
 				ObscuredPrefs.SetInt("threeSuitCoins", 3);
 				restartModeButton();
 				Debug.Log("numsuits===3");
 			}
-			else if (saveCode == 4 && str == "numSuits_4")
+			else if (saveCode == 4 && rewardType == "numSuits_4")
 			{
 				ObscuredPrefs.SetInt("fourSuitCoins", 3);
 				restartModeButton();
 				Debug.Log("numsuits===4");
 			}
-			else if (saveCode == 5 && str == "numSuits_5")
+			else if (saveCode == 5 && rewardType == "numSuits_5")
 			{
 				ObscuredPrefs.SetInt("fiveSuitCoins", 3);
 				restartModeButton();
 				Debug.Log("numsuits===5");
 			}
-			else if (saveCode == -1 && str == "numSuits_-1")
+			else if (saveCode == -1 && rewardType == "numSuits_-1")
 			{
 				ObscuredPrefs.SetInt("exSingleSuitCoins", 3);
 				restartModeButton();

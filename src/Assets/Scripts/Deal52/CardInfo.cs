@@ -43,7 +43,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
     [HideInInspector] public float cardWidth;
     private float holdTime = -1;
 
-    private Vector3 oldMouseScreen;
+    private Vector3 oldMouseWorld;
     private Vector2 oldMouse;
 
     [HideInInspector]
@@ -71,8 +71,8 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
 
     public float moveDelay;
     private bool _doGameCompleteAnimation;
-    private float _d, _a;
-    private Vector2 _startPos;
+    private float _xSpeed, _fallSpeed;
+    private Vector2 _bouncePos;
     private bool shownConnected;
     private Coroutine sampleRecover;
     private bool bigNumber;
@@ -143,25 +143,25 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
 
     public void setupCardArt() {
         setBigNumber(gameManager.bigNumbers);
-        var value = this.value + "";
+        var valueText = this.value + "";
         if (this.value == 1) {
-            value = "A";
+            valueText = "A";
         }
         else if (this.value == 11) {
-            value = "J";
+            valueText = "J";
         }
         else if (this.value == 12) {
-            value = "Q";
+            valueText = "Q";
         }
         else if (this.value == 13) {
-            value = "K";
+            valueText = "K";
         }
         
-        smNum.text = value;
+        smNum.text = valueText;
         cardFront.text = "A";
-        var str = Convert.ToChar(67 + suit) + string.Empty;
-        smSuitSprite.text = str;
-        suitSprite.text = str;
+        var suitGlyph = Convert.ToChar(67 + suit) + string.Empty;
+        smSuitSprite.text = suitGlyph;
+        suitSprite.text = suitGlyph;
         suitSprite.transform.localPosition = suitSprite.transform.localPosition.MoveYTo(-.229f);
         if (this.value > 10) {
             if (this.value == 11) {
@@ -263,20 +263,20 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
         if (_doGameCompleteAnimation && moveDelay <= 0)
         {
             moveToUI(true);
-            _a += Time.deltaTime * 2;
-            targetPos.x = _startPos.x;
-            targetPos.y = _startPos.y;
-            myTransform.eulerAngles = myTransform.eulerAngles.AddZTo(_d * -100);
-            _startPos.y -= (_a);
-            _startPos.x += _d;
-            if (_startPos.y < gameManager.bottomAnchor.transform.position.y) {
-                _startPos.y = gameManager.bottomAnchor.transform.position.y + cardArtBack.GetBounds().size.y / 2f;
-                _a *= -1 * UnityEngine.Random.Range(.5f, .7f);
-                if (_d == 0)
-                    _d = UnityEngine.Random.value > .5 ? UnityEngine.Random.Range(.1f, .3f) : UnityEngine.Random.Range(-.1f, -.3f);
+            _fallSpeed += Time.deltaTime * 2;
+            targetPos.x = _bouncePos.x;
+            targetPos.y = _bouncePos.y;
+            myTransform.eulerAngles = myTransform.eulerAngles.AddZTo(_xSpeed * -100);
+            _bouncePos.y -= (_fallSpeed);
+            _bouncePos.x += _xSpeed;
+            if (_bouncePos.y < gameManager.bottomAnchor.transform.position.y) {
+                _bouncePos.y = gameManager.bottomAnchor.transform.position.y + cardArtBack.GetBounds().size.y / 2f;
+                _fallSpeed *= -1 * UnityEngine.Random.Range(.5f, .7f);
+                if (_xSpeed == 0)
+                    _xSpeed = UnityEngine.Random.value > .5 ? UnityEngine.Random.Range(.1f, .3f) : UnityEngine.Random.Range(-.1f, -.3f);
             }
 
-            if (Mathf.Abs(_startPos.x) > 10) {
+            if (Mathf.Abs(_bouncePos.x) > 10) {
                 gameManager.allCards.Remove(this);
                 gameObject.Recycle();
             }
@@ -411,10 +411,10 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
         moveDelay = delay;
         _doGameCompleteAnimation = true;
 
-        _startPos.x = transform.position.x;
-        _startPos.y = transform.position.y;
-        _a = -0.4f;
-        _d = 0;
+        _bouncePos.x = transform.position.x;
+        _bouncePos.y = transform.position.y;
+        _fallSpeed = -0.4f;
+        _xSpeed = 0;
     }
 
     public bool checkDragLegal(bool showError = true) {
@@ -470,10 +470,10 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
                     legalDrag = checkDragLegal(false); //check card drop legality at mouse down
                     if (legalDrag) {
                         screenSpace = Camera.main.WorldToScreenPoint(transform.position);
-                        oldMouseScreen =
+                        oldMouseWorld =
                             Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,
                                 screenSpace.z));
-                        dragOffset = myTransform.position - oldMouseScreen;
+                        dragOffset = myTransform.position - oldMouseWorld;
                         oldMouse.Set(Input.mousePosition.x, Input.mousePosition.y);
 
                         setupAttachedCardYDiff();
@@ -503,13 +503,13 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
     public void OnTouchDrag(int finger, float x, float y) {
         if (finger <= 0) {
             if (draggable && faceUp && legalDrag && !moveLock && pickedUp) {
-                var mouseScreenPrev = new Vector3(x, y, screenSpace.z);
-                var mouseScreen = Camera.main.ScreenToWorldPoint(mouseScreenPrev);
-                targetPos.x = mouseScreen.x + dragOffset.x;
-                targetPos.y = mouseScreen.y + dragOffset.y;
+                var touchScreenPos = new Vector3(x, y, screenSpace.z);
+                var touchWorldPos = Camera.main.ScreenToWorldPoint(touchScreenPos);
+                targetPos.x = touchWorldPos.x + dragOffset.x;
+                targetPos.y = touchWorldPos.y + dragOffset.y;
                 targetPos.z = transform.position.z;
                 transform.position = targetPos;
-                oldMouseScreen = mouseScreen;
+                oldMouseWorld = touchWorldPos;
 
                 dragging = true;
 
@@ -579,7 +579,7 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
                 return;
             }
             else if (!moveLock && draggable) {
-                var stillClick = false;
+                var movedFarEnough = false;
                 if (dragging && legalDrag && faceUp) {
                     dragging = false;
                     
@@ -590,10 +590,10 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
                     yDragDist = oldMouse.y - Input.mousePosition.y;
 
                     if (sqrMagnitude > noTapDistSq) { //only move card if mouse has moved far enough
-                        stillClick = true;
+                        movedFarEnough = true;
                     }
 
-                    if (stillClick) {
+                    if (movedFarEnough) {
                         gameManager.updateCardParent(this);
                     }
                     else {
@@ -618,11 +618,11 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
 
                 updateArtLayers();
                 
-                var checkCardList = attachedCard;
+                var nextCard = attachedCard;
 
-                while (checkCardList != null) {
-                    checkCardList.updateArtLayers();
-                    checkCardList = checkCardList.attachedCard;
+                while (nextCard != null) {
+                    nextCard.updateArtLayers();
+                    nextCard = nextCard.attachedCard;
                 }
                 
             }
@@ -755,10 +755,10 @@ public class CardInfo : MonoBehaviour, TouchableObjectHandler {
         }
     }
 
-    public void updateAttachedSample(int indexOut, CardInfo parentCard) {
+    public void updateAttachedSample(int depth, CardInfo parentCard) {
         gameObject.transform.position = parentCard.transform.position + parentOffset;
         if (attachedCard != null) {
-            attachedCard.updateAttachedSample(indexOut + 1, this);
+            attachedCard.updateAttachedSample(depth + 1, this);
         }
     }
 

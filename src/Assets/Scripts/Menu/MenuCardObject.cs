@@ -440,32 +440,32 @@ public class MenuCardObject : MonoBehaviour
     }
 
     //激励视频回调
-    public void RewardSucceed(string str)
+    public void RewardSucceed(string rewardType)
     {
         gameManager.adManager.showingAd = false;
 
         UpDownManager.Instance.timer = 0.0f;
-        if (saveCode == 2 && str == "2")
+        if (saveCode == 2 && rewardType == "2")
         {
             StartInGame();
             ObscuredPrefs.SetInt("twoSuitCoins", 3);
             gameManager.start2Suit(0.5f, false);
-        } else if (saveCode == 3 && str == "3")
+        } else if (saveCode == 3 && rewardType == "3")
         {
             StartInGame();
             ObscuredPrefs.SetInt("threeSuitCoins", 3);
             gameManager.start3Suit(0.5f, false);
-        } else if (saveCode == 4 && str == "4")
+        } else if (saveCode == 4 && rewardType == "4")
         {
             StartInGame();
             ObscuredPrefs.SetInt("fourSuitCoins", 3);
             gameManager.start4Suit(0.5f, false);
-        }else if (saveCode == 5 && str == "5")
+        }else if (saveCode == 5 && rewardType == "5")
         {
             StartInGame();
             ObscuredPrefs.SetInt("fiveSuitCoins", 3);
             gameManager.start5Suit(0.5f, false);
-        }  else if (saveCode == -1 && str == "-1")
+        }  else if (saveCode == -1 && rewardType == "-1")
         {
             StartInGame();
             ObscuredPrefs.SetInt("exSingleSuitCoins", 3);

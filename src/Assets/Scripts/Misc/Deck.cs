@@ -151,35 +151,35 @@ public class Deck {
 		revealed.Sort();
 
 		//check reinforcement piles for four of a kind whose remaining card doesn't line up
-		int lastVal = 0;
+		int badPileCount = 0;
 		foreach(List<int> r in reinforcements) {
 			int count = 1;
-			bool wasHere = false;
-			int hereVal = -1;
-			int lastValSeparate = -1;
+			bool hasFourOfAKind = false;
+			int fourOfAKindValue = -1;
+			int remainingValue = -1;
 			for(int i = 1; i < r.Count; i++) {
 				if(r[i] == r[i-1]) {
-					hereVal = r[i];
+					fourOfAKindValue = r[i];
 					count++;
 				} else {
 					count = 1;
 				}
 				if(count == 4) {
-					wasHere = true;
+					hasFourOfAKind = true;
 					break;
 				}
 			}
 
-			if(wasHere) {
+			if(hasFourOfAKind) {
 				foreach(int i in r) {
-					if(i != hereVal) {
-						lastValSeparate = i;
+					if(i != fourOfAKindValue) {
+						remainingValue = i;
 					}
 				}
 				
-				if(Mathf.Abs(lastValSeparate-hereVal) != 1) {
-					lastVal++;
-					if(lastVal > 1) {
+				if(Mathf.Abs(remainingValue-fourOfAKindValue) != 1) {
+					badPileCount++;
+					if(badPileCount > 1) {
 						return true; //too many triples has occurred...
 					}
 				}
@@ -241,8 +241,8 @@ public class Deck {
 	}
 
 	public CardValues pop() {
-		CardValues calcVal = deck[0];
+		CardValues card = deck[0];
 		deck.RemoveAt(0);
-		return calcVal;
+		return card;
 	}
 }

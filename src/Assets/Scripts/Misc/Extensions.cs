@@ -65,18 +65,18 @@ public static class ExtensionMethods
 	public static Vector3 AddYTo(this Vector3 v, float to) { v.y += to; return v; }
 	public static Vector3 AddZTo(this Vector3 v, float to) { v.z += to; return v; }
 	
-	public static string getJsonVar(this string text, string v) {
+	public static string getJsonVar(this string text, string key) {
 		if(text == "{}") {
 			return string.Empty;
 		}
-		v = "\"" + v + "\":\"";
+		key = "\"" + key + "\":\"";
 
-		var indexOfTarget = text.IndexOf(v);
+		var indexOfTarget = text.IndexOf(key);
 		Debug.Log("!!!" + indexOfTarget);
 		if(indexOfTarget < 0) {
 			return string.Empty;
 		}
-		indexOfTarget += v.Length;
+		indexOfTarget += key.Length;
 		int count = text.Substring(indexOfTarget).IndexOf("\"");
 		return text.Substring(indexOfTarget, count);
 	}
@@ -86,8 +86,7 @@ public static class ColorX
 {	
 	static string GetHex(int num)
 	{
-		string s = string.Empty + "0123456789ABCDEF"[num];
-		return s;
+		return string.Empty + "0123456789ABCDEF"[num];
 	}
 	
 	static int HexToInt(char hexChar)
@@ -138,9 +137,7 @@ public static class ColorX
 		float g = ((float)HexToInt(color[3]) + (float)HexToInt(color[2])*16) / 255;
 		float b = ((float)HexToInt(color[5]) + (float)HexToInt(color[4])*16) / 255;
 
-		Color newColorr = new Color { r = r, g = g, b = b, a = 1 };
-
-		return newColorr;
+		return new Color { r = r, g = g, b = b, a = 1 };
 	}
 
 	
