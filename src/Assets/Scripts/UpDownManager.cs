@@ -1645,14 +1645,14 @@ public class UpDownManager: Singleton<UpDownManager> {
 		} else {
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end1"), false);
 		}
-		gameCompleteText.r();
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
+		gameCompleteText.addLineBreak();
 
         float oldBestTime = ObscuredPrefs.GetFloat("bestTime_" + saveCode, 99999999);
         if (time < oldBestTime) {
             ObscuredPrefs.SetFloat("bestTime_" + saveCode, time);
 			gameCompleteText.addText("<#ffe800>" + LocalizationText.Instance.GetText("end3") + timeToString(time) + "</color>", false, shareBestTime);
-			gameCompleteText.r();
+			gameCompleteText.addLineBreak();
             if (oldBestTime == 99999999) {
 				gameCompleteText.addText(LocalizationText.Instance.GetText("end4"), false);
             } else {
@@ -1663,16 +1663,16 @@ public class UpDownManager: Singleton<UpDownManager> {
         } else {
 
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end6") + timeToString(time), false);
-			gameCompleteText.r();
+			gameCompleteText.addLineBreak();
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end7") + timeToString(oldBestTime), false);
         }
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
   
         int oldBestMoves = ObscuredPrefs.GetInt("bestMoves_" + saveCode, 99999999);
         if (numMoves < oldBestMoves) {
             ObscuredPrefs.SetInt("bestMoves_" + saveCode, numMoves);
 			gameCompleteText.addText("<#ffe800>" + LocalizationText.Instance.GetText("end8") + numMoves + "</color>", false, shareFewestMoves);
-			gameCompleteText.r();
+			gameCompleteText.addLineBreak();
             if (oldBestMoves == 99999999) {
 				gameCompleteText.addText(LocalizationText.Instance.GetText("end9"), false);
             } else {
@@ -1681,10 +1681,10 @@ public class UpDownManager: Singleton<UpDownManager> {
             oldBestMoves = numMoves;
         } else {
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end11") + numMoves, false);
-			gameCompleteText.r();
+			gameCompleteText.addLineBreak();
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end12") + oldBestMoves, false);
 		}
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
 
         int oldFewestUndos = ObscuredPrefs.GetInt("bestUndos_" + saveCode, -99999999);
 
@@ -1706,8 +1706,8 @@ public class UpDownManager: Singleton<UpDownManager> {
         } else {
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end15") + numUndos, false);
 		}
-		gameCompleteText.r();
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
+		gameCompleteText.addLineBreak();
 
 		int score = 60 * 60 * 2 - Mathf.FloorToInt(time) - numMoves * 2 - numUndos * 10;
         int oldScore = ObscuredPrefs.GetInt("bestScore_" + saveCode, 0);
@@ -1716,16 +1716,16 @@ public class UpDownManager: Singleton<UpDownManager> {
 			gameCompleteText.addText("<#ffe800>" + LocalizationText.Instance.GetText("end17") + score + "</color>", false, shareScore);
         } else {
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end18")  + score, false);
-            gameCompleteText.r();
+            gameCompleteText.addLineBreak();
 			gameCompleteText.addText(LocalizationText.Instance.GetText("end19")  + oldScore, false);
         }
-		gameCompleteText.r();
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
+		gameCompleteText.addLineBreak();
 
 
 		int plays = ObscuredPrefs.GetInt("totalPlays_" + saveCode, 0);
 		gameCompleteText.addText(LocalizationText.Instance.GetText("end20") + plays, false);
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
 
 		int wins = ObscuredPrefs.GetInt("totalWins_" + saveCode, 0);
 		wins += 1;
@@ -1733,8 +1733,8 @@ public class UpDownManager: Singleton<UpDownManager> {
 
 		gameCompleteText.addText(LocalizationText.Instance.GetText("end21") + (wins - 1), false);
 		gameCompleteText.addText("<#ffe800>" + LocalizationText.Instance.GetText("end21") + wins + "</color>", true);
-		gameCompleteText.r();
-		gameCompleteText.r();
+		gameCompleteText.addLineBreak();
+		gameCompleteText.addLineBreak();
 
 		
 		

@@ -92,7 +92,7 @@ public class NoodleMoreGamesView : MonoBehaviour
                     twb.enabled = false;
                     if (twb.collider != null)
                     {
-                        ((Collider)twb.collider).enabled = false;
+                        twb.collider.enabled = false;
                     }
                 }
             }
@@ -127,7 +127,7 @@ public class NoodleMoreGamesView : MonoBehaviour
                     twb.enabled = true;
                     if (twb.collider != null)
                     {
-                        ((Collider)twb.collider).enabled = true;
+                        twb.collider.enabled = true;
                     }
                 }
             }

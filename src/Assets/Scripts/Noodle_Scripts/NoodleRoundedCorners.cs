@@ -9,7 +9,7 @@ public class NoodleRoundedCorners : MonoBehaviour
 
     bool wasSet;
 
-    bool value;
+    bool rounded;
 
     void Awake()
     {
@@ -26,12 +26,12 @@ public class NoodleRoundedCorners : MonoBehaviour
             {
                 if (str.ToLower() == SystemInfo.deviceModel.ToLower())
                 {
-                    value = true;
+                    rounded = true;
                 }
             }
         }
 
         wasSet = true;
-        return value;
+        return rounded;
     }
 }

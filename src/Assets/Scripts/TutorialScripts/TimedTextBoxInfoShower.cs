@@ -38,7 +38,7 @@ public class TimedTextBoxInfoShower : MonoBehaviour {
         postTextIndex = 0;
     }
 
-    public void r() {
+    public void addLineBreak() {
         ShowObject newShow = new ShowObject();
         newShow.text = "";
         newShow.replaceLast = false;

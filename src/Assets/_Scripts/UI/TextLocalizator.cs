@@ -15,10 +15,10 @@ public class TextLocalizator : MonoBehaviour
         {
             this.SetText(textComponent, textKey.ToString());
         }
-        TextMeshProUGUI textComponent2 = gameObject.GetComponent<TextMeshProUGUI>();
-        if (textComponent2 != null)
+        TextMeshProUGUI uguiTextComponent = gameObject.GetComponent<TextMeshProUGUI>();
+        if (uguiTextComponent != null)
         {
-            this.SetText(textComponent2, textKey.ToString());
+            this.SetText(uguiTextComponent, textKey.ToString());
         }
     }
     public string SetText(TextMeshPro textComponent, string textKey)
