@@ -175,7 +175,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public void StopCoroutine(string methodName) { }
 		public void StopCoroutine(Coroutine routine) { routine.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == this)) c.done = true; }
 	}
